@@ -1844,7 +1844,7 @@ namespace JaltaVan
                 // **********
 
                 string texte = "";
-                if (config.Configuration.TitreSiDisponible == VoirMenu.Titre_Article)
+                if (config.Configuration.TitreSiDisponible == VoirMenu.Titre)
                 {
                     texte = titre;
                 }

@@ -1,4 +1,3 @@
-using Brirobex_Card;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using BrirobexLib.Developpez_com;
 using Microsoft.Win32;
 
 // La finalité de ce contrôle est la création d'un formulaire

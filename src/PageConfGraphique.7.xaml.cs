@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace JaltaVan
 {

@@ -1,4 +1,4 @@
-using JaltaVan.Config;
+using static JaltaVan.Config;
 
 using System;
 using System.IO;
