@@ -140,8 +140,8 @@ namespace JaltaVan
                             zt.Width = UpDownTexteTaille.Value;
                             zt.MaxLength = UpDownTexteLongueur.Value;
                             // The mandatory flag is kept on the label's Tag as a bool?. The list,
-                            // option and checkbox fields instead store a Tuple of the flag, the
-                            // width and the raw item text.
+                            // option and checkbox fields instead store an object with Obligatoire,
+                            // Taille and Liste, as chargerLesControles does.
                             st.Tag = ObligatoireCheckBox.IsChecked;
                             st.TextAlignment = TextAlignment.Right;
                             st.TextWrapping = TextWrapping.Wrap;
@@ -549,7 +549,7 @@ namespace JaltaVan
                             {
                                 cbx.Width = UpDownListeTaille.Value;
                             }
-                            st.Tag = new Tuple<bool?, int, string>(ObligatoireCheckBox.IsChecked, UpDownListeTaille.Value, TextBoxListe.Text);
+                            st.Tag = new { Obligatoire = ObligatoireCheckBox.IsChecked == true, Taille = UpDownListeTaille.Value, Liste = TextBoxListe.Text };
                             st.TextAlignment = TextAlignment.Right;
                             st.TextWrapping = TextWrapping.Wrap;
                             st.Width = 200;
@@ -602,7 +602,7 @@ namespace JaltaVan
                             // added to a grouped radio button wrappanel and back to a stackpanel
                             st = new TextBlock();
                             st.Text = TextBoxOptionNom.Text;
-                            st.Tag = new Tuple<bool?, int, string>(ObligatoireCheckBox.IsChecked, UpDownOptionTaille.Value, TextBoxOption.Text);
+                            st.Tag = new { Obligatoire = ObligatoireCheckBox.IsChecked == true, Taille = UpDownOptionTaille.Value, Liste = TextBoxOption.Text };
                             st.TextAlignment = TextAlignment.Left;
                             st.TextWrapping = TextWrapping.WrapWithOverflow;
                             st.VerticalAlignment = VerticalAlignment.Center;
@@ -671,7 +671,7 @@ namespace JaltaVan
                         {
                             st = new TextBlock();
                             st.Text = TextBoxCocherNom.Text;
-                            st.Tag = new Tuple<bool?, int, string>(ObligatoireCheckBox.IsChecked, UpDownCocherTaille.Value, TextBoxCocher.Text);
+                            st.Tag = new { Obligatoire = ObligatoireCheckBox.IsChecked == true, Taille = UpDownCocherTaille.Value, Liste = TextBoxCocher.Text };
                             st.TextAlignment = TextAlignment.Left;
                             st.TextWrapping = TextWrapping.WrapWithOverflow;
                             st.VerticalAlignment = VerticalAlignment.Center;

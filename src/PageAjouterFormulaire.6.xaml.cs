@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Media;
 using Microsoft.Win32;
 using System.Windows;
@@ -137,6 +138,125 @@ namespace JaltaVan
             scrollViewerFormulaire.Visibility = Visibility.Collapsed;
             stackPanelFormulaire.Visibility = Visibility.Collapsed;
             stackPanelQuestion.Visibility = Visibility.Visible;
+        }
+        //---------------------------------------------------------------------
+        // Enregistrement du formulaire dessiné : l'inverse de Page_Loaded et de chargerLesControles
+        private void BouttonEnregistrer_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                Config.Formulaire formulaireConfig = config.Configuration.Formulaires[id_formulaire - 1];
+                formulaireConfig.couleur_texte = CouleurTexte.Background.ToString();
+                formulaireConfig.couleur_fond = CouleurFond.Background.ToString();
+                formulaireConfig.taille_texte = TailleTexte.Value;
+                formulaireConfig.fonte = ListeFontes.FontFamily.ToString();
+                formulaireConfig.image_fond = image_arriere_plan;
+                formulaireConfig.motif = index_motif;
+                formulaireConfig.centrer = centrer.IsChecked.Value;
+                formulaireConfig.etirer = etirer.IsChecked.Value;
+                formulaireConfig.remplire = remplire.IsChecked.Value;
+                formulaireConfig.repeter = repeter.IsChecked.Value;
+                formulaireConfig.Conditions = TextBlocConditions.Text;
+                formulaireConfig.ConditionsTitre = TextBlocConditionsLabel.Text;
+                formulaireConfig.Confidentialite = TextBlocConfidentialite.Text;
+                formulaireConfig.ConfidentialiteTitre = TextBlocConfidentialiteLabel.Text;
+                formulaireConfig.Societe = TextBlocSociete.Text;
+                formulaireConfig.SiteWeb = TextBlocSiteWeb.Text;
+                formulaireConfig.Merci = TextBlocRemerciement.Text;
+
+                // Les champs dans l'ordre de la liste ; un champ supprimé au milieu de la liste est vide
+                List<Config.Controle> controles = new List<Config.Controle>();
+                foreach (ListBoxItem item in listBoxChamps.Items)
+                {
+                    StackPanel sp = (StackPanel)item.Content;
+                    if (sp.Children.Count == 0)
+                        continue;
+                    // Le Tag vaut "MenuItem" suivi du nom du type de champ
+                    Config.Controle c = new Config.Controle();
+                    c.TypeControle = (Type_Controle)Enum.Parse(typeof(Type_Controle), sp.Tag.ToString().Substring(8));
+                    // Le libellé (Tag = Obligatoire) est le premier enfant, la saisie le dernier
+                    TextBlock label = sp.Children[0] as TextBlock;
+                    UIElement saisie = sp.Children[sp.Children.Count - 1];
+                    switch (c.TypeControle)
+                    {
+                        case Type_Controle.Titre:
+                        case Type_Controle.Presentation:
+                        case Type_Controle.Informations:
+                            c.Texte = label.Text;
+                            c.Taille = (int)label.Width;
+                            break;
+                        case Type_Controle.Texte:
+                        case Type_Controle.Numerique:
+                        case Type_Controle.ZoneTexte:
+                        case Type_Controle.Email:
+                        case Type_Controle.Telephone:
+                            c.Nom = label.Text;
+                            c.Obligatoire = (bool)label.Tag;
+                            c.Taille = (int)((TextBox)saisie).Width;
+                            c.Longueur = ((TextBox)saisie).MaxLength;
+                            if (c.TypeControle == Type_Controle.ZoneTexte)
+                                c.Hauteur = (int)((TextBox)saisie).Height;
+                            break;
+                        case Type_Controle.Date:
+                            c.Nom = label.Text;
+                            c.Obligatoire = (bool)label.Tag;
+                            break;
+                        case Type_Controle.Nombre:
+                            ControlNumericUpDown nombre = sp.Children.OfType<ControlNumericUpDown>().First();
+                            c.Nom = label.Text;
+                            c.Obligatoire = (bool)label.Tag;
+                            c.Minimum = nombre.Min;
+                            c.Maximum = nombre.Max;
+                            c.Unite = ((TextBlock)saisie).Text;
+                            break;
+                        case Type_Controle.Liste:
+                        case Type_Controle.Option:
+                        case Type_Controle.Cocher:
+                            // Option et Cocher : le libellé est dans deux WrapPanel
+                            if (label == null)
+                                label = (TextBlock)((WrapPanel)((WrapPanel)sp.Children[0]).Children[0]).Children[0];
+                            c.Nom = label.Text;
+                            c.Obligatoire = ((dynamic)label.Tag).Obligatoire;
+                            c.Taille = ((dynamic)label.Tag).Taille;
+                            c.Liste = ((dynamic)label.Tag).Liste;
+                            break;
+                        case Type_Controle.Carte:
+                            c.Obligatoire = (bool)TextBlockCarteBouton.Tag;
+                            c.CarteMentionsLegales = TextBlockCarteMentionsLegales.Text;
+                            c.CarteBouton = TextBlockCarteBouton.Text;
+                            c.CartePrix = TextBlockCartePrix.Visibility == Visibility.Visible ? TextBlockCartePrix.Text : "";
+                            c.CarteMoyensPaiement = spBoutonsCartes.Children.OfType<RadioButton>().Where(r => r.Visibility == Visibility.Visible).Select(r => int.Parse(r.Name.Substring(16))).ToArray();
+                            break;
+                        case Type_Controle.Bouton:
+                            Button bouton = (Button)saisie;
+                            c.Nom = ((Label)bouton.Content).Content.ToString();
+                            // Sans largeur (NaN), le bouton prend la taille de son contenu
+                            c.Taille = double.IsNaN(bouton.Width) ? 0 : (int)bouton.Width;
+                            c.Hauteur = (int)bouton.Height;
+                            break;
+                        case Type_Controle.Consentement:
+                            // Avec Confirmation, le texte est le contenu d'une case à cocher
+                            c.Confirmation = saisie is CheckBox;
+                            TextBlock texte = c.Confirmation ? (TextBlock)((CheckBox)saisie).Content : label;
+                            c.Texte = texte.Text;
+                            c.Taille = (int)texte.Width;
+                            break;
+                    }
+                    controles.Add(c);
+                }
+                formulaireConfig.Controles = controles;
+
+                //SAUVEGARDE DU FICHIER JaltaVan.xml
+                config.Save();
+
+                configurationModifiee = false;
+                bouttonEnregistrer.Visibility = Visibility.Hidden;
+                labelCopyRight.Visibility = Visibility.Visible;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "PageAjouterFormulaire : 16", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
         }
         //---------------------------------------------------------------------
         private void BouttonModifierFormulaire_Click(object sender, RoutedEventArgs e)
