@@ -1127,7 +1127,7 @@ namespace JaltaVan
                             SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Description", article.Description);
                             SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Audio", article.Audio);
                             SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Video", article.Video);
-                            SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Formulaire", article.Formulaire.ToString());
+                            SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Formulaire", article.Formulaire.ToString("#"));
 
                             compteur_article++;
                         }
