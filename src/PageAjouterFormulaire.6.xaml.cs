@@ -244,7 +244,7 @@ namespace JaltaVan
                     }
                     controles.Add(c);
                 }
-                formulaireConfig.Controles = controles;
+                formulaireConfig.Controles = controles.ToArray();
 
                 //SAUVEGARDE DU FICHIER JaltaVan.xml
                 config.Save();
