@@ -3,6 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
+using System.Windows.Interop;
+using System.Runtime.InteropServices;
 
 namespace JaltaVan
 {
@@ -63,6 +65,21 @@ namespace JaltaVan
             {
                 MessageBox.Show(exc.Message, "frmClavier : 01", MessageBoxButton.OK, MessageBoxImage.Error);
             }
+        }
+
+        [DllImport("user32.dll")]
+        private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
+        [DllImport("user32.dll")]
+        private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+        /// <summary>
+        /// WS_EX_NOACTIVATE : un clic sur une touche n'active pas le clavier, la fenêtre de la cible garde le focus.
+        /// </summary>
+        protected override void OnSourceInitialized(EventArgs e)
+        {
+            base.OnSourceInitialized(e);
+            IntPtr hwnd = new WindowInteropHelper(this).Handle;
+            SetWindowLong(hwnd, -20, GetWindowLong(hwnd, -20) | 0x08000000);
         }
 
         public void Show(FrameworkElement cible)
