@@ -802,6 +802,7 @@ namespace JaltaVan
                             TextBlocConsentement.Text = TextBoxConsentement.Text;
                             t = new TextBlock();
                             t.Text = TextBoxConsentement.Text;
+                            t.Tag = TextBoxConsentement.Text;
                             t.TextWrapping = TextWrapping.Wrap;
                             t.Width = UpDownConsentementTaille.Value;
 
@@ -838,6 +839,7 @@ namespace JaltaVan
                             TextBlocInformations.Text = TextBoxInformations.Text;
                             t = new TextBlock();
                             t.Text = TextBoxInformations.Text;
+                            t.Tag = TextBoxInformations.Text;
                             t.Width = UpDownInformationsTaille.Value;
                             t.TextWrapping = TextWrapping.Wrap;
 

@@ -182,7 +182,8 @@ namespace JaltaVan
                         case Type_Controle.Titre:
                         case Type_Controle.Presentation:
                         case Type_Controle.Informations:
-                            c.Texte = label.Text;
+                            // Informations : le texte avec ses {company}, {website}… est gardé dans le Tag
+                            c.Texte = label.Tag as string ?? label.Text;
                             c.Taille = (int)label.Width;
                             break;
                         case Type_Controle.Texte:
@@ -238,7 +239,7 @@ namespace JaltaVan
                             // Avec Confirmation, le texte est le contenu d'une case à cocher
                             c.Confirmation = saisie is CheckBox;
                             TextBlock texte = c.Confirmation ? (TextBlock)((CheckBox)saisie).Content : label;
-                            c.Texte = texte.Text;
+                            c.Texte = texte.Tag as string ?? texte.Text;
                             c.Taille = (int)texte.Width;
                             break;
                     }

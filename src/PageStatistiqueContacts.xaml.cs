@@ -619,6 +619,7 @@ namespace JaltaVan
                     case Type_Controle.Consentement:
                         textBlock = new TextBlock();
                         textBlock.Text = c.Texte.Trim();
+                        textBlock.Tag = c.Texte.Trim();
                         textBlock.TextWrapping = TextWrapping.Wrap;
                         textBlock.Width = c.Taille;
 
@@ -649,6 +650,7 @@ namespace JaltaVan
                     case Type_Controle.Informations:
                         textBlock = new TextBlock();
                         textBlock.Text = c.Texte;
+                        textBlock.Tag = c.Texte;
                         textBlock.Width = c.Taille;
                         textBlock.TextWrapping = TextWrapping.Wrap;
                         ChercheExpression(textBlock.ContentStart, "{company}", TextBoxSociete.Text);
