@@ -64,10 +64,14 @@ namespace JaltaVan
 
                 couleurCadre.buttonShowPopup.Background = new SolidColorBrush(couleurC);
                 couleurFond.buttonShowPopup.Background = new SolidColorBrush(couleurFC);
+                couleurCadre.Background = couleurCadre.buttonShowPopup.Background;
+                couleurFond.Background = couleurFond.buttonShowPopup.Background;
                 apercuCadre.BorderBrush = new SolidColorBrush(couleurC);
                 apercuCadre.Background = new SolidColorBrush(couleurFC);
                 couleurTitre.buttonShowPopup.Background = new SolidColorBrush(couleurT);
                 couleurFondTitre.buttonShowPopup.Background = new SolidColorBrush(couleurFT);
+                couleurTitre.Background = couleurTitre.buttonShowPopup.Background;
+                couleurFondTitre.Background = couleurFondTitre.buttonShowPopup.Background;
                 apercuTitre.Foreground = new SolidColorBrush(couleurT);
                 apercuTitre.Background = new SolidColorBrush(couleurFT);
                 OmbreCadre.ShadowId = config.Configuration.Article.cadre_ombre;
@@ -80,6 +84,7 @@ namespace JaltaVan
                 couleurFond1Description.buttonShowPopup.Background = new SolidColorBrush(couleurFD1);
                 couleurFond2Description.buttonShowPopup.Background = new SolidColorBrush(couleurFD2);
                 apercuDescription.Foreground = new SolidColorBrush(couleurD);
+                couleurDescription.Background = couleurDescription.buttonShowPopup.Background;
                 couleurFond1Description.Background = couleurFond1Description.buttonShowPopup.Background;
                 couleurFond2Description.Background = couleurFond2Description.buttonShowPopup.Background;
                 // The description preview's two gradient stops take the two description
@@ -131,6 +136,8 @@ namespace JaltaVan
 
                 MenuCouleurTitre.buttonShowPopup.Background = new SolidColorBrush(couleurMT);
                 MenuCouleurFondTitre.buttonShowPopup.Background = new SolidColorBrush(couleurFMT);
+                MenuCouleurTitre.Background = MenuCouleurTitre.buttonShowPopup.Background;
+                MenuCouleurFondTitre.Background = MenuCouleurFondTitre.buttonShowPopup.Background;
                 apercuMenuTitre.Foreground = new SolidColorBrush(couleurMT);
                 // At load, a menu title with a shadow is shown with a transparent title
                 // background. A positive shadow id ticks MenuTitreTransparent, overriding the
@@ -143,6 +150,7 @@ namespace JaltaVan
                 MenuCouleurDescription.buttonShowPopup.Background = new SolidColorBrush(couleurMD);
                 MenuCouleurFond1Description.buttonShowPopup.Background = new SolidColorBrush(couleurMFD1);
                 MenuCouleurFond2Description.buttonShowPopup.Background = new SolidColorBrush(couleurMFD2);
+                MenuCouleurDescription.Background = MenuCouleurDescription.buttonShowPopup.Background;
                 MenuCouleurFond1Description.Background = MenuCouleurFond1Description.buttonShowPopup.Background;
                 MenuCouleurFond2Description.Background = MenuCouleurFond2Description.buttonShowPopup.Background;
                 apercuMenuDescription.Foreground = new SolidColorBrush(couleurMD);
@@ -280,6 +288,7 @@ namespace JaltaVan
                 OmbreAccueilCadreTitre.ShadowId = config.Configuration.Accueil.cadre_titre_ombre;
 
                 AccueilCouleurTitre.buttonShowPopup.Background = new SolidColorBrush(couleurAT);
+                AccueilCouleurTitre.Background = AccueilCouleurTitre.buttonShowPopup.Background;
 
                 apercuAccueilCadre.BorderBrush = new SolidColorBrush(couleurACA);
 
