@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace JaltaVan
@@ -7,5 +8,11 @@ namespace JaltaVan
     /// </summary>
     public partial class App : Application
     {
+        // Les chemins relatifs (icônes, sons) sont ceux du dossier du programme
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            base.OnStartup(e);
+        }
     }
 }
