@@ -259,7 +259,7 @@ namespace JaltaVan
                             case "MenuItemInformations":
 
                                 TextBlock nomInformations = grillePourModifier.Children[0] as TextBlock;
-                                TextBoxInformations.Text = nomInformations.Text;
+                                TextBoxInformations.Text = nomInformations.Tag as string ?? nomInformations.Text;
                                 UpDownInformationsTaille.Value = (int)nomInformations.Width;
                                 break;
 
@@ -281,7 +281,7 @@ namespace JaltaVan
                                     nomConsentementTextBlock = grillePourModifier.Children[0] as TextBlock;
                                 }
 
-                                TextBoxConsentement.Text = nomConsentementTextBlock.Text;
+                                TextBoxConsentement.Text = nomConsentementTextBlock.Tag as string ?? nomConsentementTextBlock.Text;
                                 UpDownConsentementTaille.Value = (int)nomConsentementTextBlock.Width;
                                 CheckBoxConsentement.IsChecked = consentementIsChecked;
                                 break;
