@@ -174,7 +174,7 @@ namespace JaltaVan
                 {
                     if (File.Exists(openFileDlg.FileName))
                     {
-                        AccueilImageFond.Value = 250;
+                        AccueilImageFond.Value = 0;
                         // index_accueil 0 means no built-in pattern is selected.
                         // afficherBackgroundAccueil returns at once while it is 0, so it leaves
                         // the picked image in place.
@@ -264,7 +264,7 @@ namespace JaltaVan
         {
             try
             {
-                AccueilImageFond.Value = 250;
+                AccueilImageFond.Value = 0;
                 index_accueil = 0;
 
                 // supprime le precedent
@@ -566,7 +566,7 @@ namespace JaltaVan
                         // As on the home picker, the toggles here still act on the previous
                         // brush_menu. The new brush below starts with the ImageBrush defaults,
                         // which match the stretched option.
-                        MenuImageFond.Value = 250;
+                        MenuImageFond.Value = 0;
                         index_menu = 0;
                         centrer.IsChecked = false;
                         etirer.IsChecked = true;

@@ -47,6 +47,10 @@ namespace JaltaVan
                 // ImageBouttonFermer.
                 filesFermer = System.IO.Directory.GetFiles(directory_fermer, "*.png", System.IO.SearchOption.TopDirectoryOnly);
                 System.Array.Sort(filesFermer);
+                // Les compteurs ne vont pas au-delà des fichiers trouvés
+                AccueilImageFond.Max = files.Length;
+                MenuImageFond.Max = files.Length;
+                ImageBouttonFermer.Max = filesFermer.Length;
 
                 // Every colour string must be a form ColorConverter accepts, such as "#AARRGGBB",
                 // "#RRGGBB" or a named colour. A missing or malformed one throws and stops
@@ -92,6 +96,7 @@ namespace JaltaVan
                 fondstart.Color = couleurFD1;
                 fondstop.Color = couleurFD2;
                 couleurBordure.buttonShowPopup.Background = new SolidColorBrush(couleurB);
+                couleurBordure.Background = couleurBordure.buttonShowPopup.Background;
                 LargeurBordure.Value = config.Configuration.Article.largeur_bordure;
                 apercuDescriptionFond.BorderBrush = new SolidColorBrush(couleurB);
                 couleurLecteur.buttonShowPopup.Background = new SolidColorBrush(couleurCadreLecteur);
@@ -362,10 +367,10 @@ namespace JaltaVan
                 }
                 else
                 {
-                    // With neither a texture nor an existing file, index_accueil becomes 250,
+                    // With neither a texture nor an existing file, index_accueil becomes 0,
                     // AccueilImageFond keeps its previous value, and the preview shows the plain
                     // colour.
-                    index_accueil = 250;
+                    index_accueil = 0;
                     apercuAccueilArrierePlan.Background = AccueilCouleurArrierePlan.Background;
                 }
 
@@ -520,9 +525,8 @@ namespace JaltaVan
                     try
                     {
                         // Slider values are a 1-based index into the sorted Images\Boutons list,
-                        // and 0 keeps the current image: value 3 shows filesFermer[2]. A value
-                        // beyond the number of files throws, and the error is shown in this
-                        // handler's message box.
+                        // and 0 keeps the current image: value 3 shows filesFermer[2]. Max is the
+                        // number of files, so the value never goes beyond them.
                         index_fermer = ImageBouttonFermer.Value;
                         if (filesFermer == null) return;
                         if (index_fermer == 0) return;

@@ -15,11 +15,11 @@ namespace JaltaVan
         public Config config = new Config();
 
         /// <summary>
-        /// Only these two brushes exist from construction; imageBrush0 to imageBrush12 and
-        /// colorBrush0 to colorBrush12 stay null until they are assigned.
+        /// These two brushes stay null until an image or pattern is applied, as imageBrush0 to
+        /// imageBrush12 and colorBrush0 to colorBrush12 stay null until they are assigned.
         /// </summary>
-        ImageBrush brush_menu = new ImageBrush();
-        ImageBrush brush_accueil = new ImageBrush();
+        ImageBrush brush_menu;
+        ImageBrush brush_accueil;
 
         /// <summary>
         /// These three paths are null until they are set.

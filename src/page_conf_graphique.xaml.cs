@@ -38,13 +38,13 @@ namespace JaltaVan
 
                 config.Configuration.Article.cadre_couleur = couleurCadre.Background.ToString();
 
-                config.Configuration.Article.cadre_fond = couleurFond.Background.ToString();
+                config.Configuration.Article.cadre_fond = transparent.IsChecked == true ? Colors.Transparent.ToString() : couleurFond.Background.ToString();
 
                 config.Configuration.Article.cadre_largeur = LargeurCadre.Value;
 
                 config.Configuration.Article.titre_taille = TailleTitre.Value;
                 config.Configuration.Article.titre_couleur = couleurTitre.Background.ToString();
-                config.Configuration.Article.titre_fond = couleurFondTitre.Background.ToString();
+                config.Configuration.Article.titre_fond = titreTransparent.IsChecked == true ? Colors.Transparent.ToString() : couleurFondTitre.Background.ToString();
                 // The selected item is cast to FontFamily, so a missing selection or a different
                 // item type throws. The catch below then reports it before anything is saved.
                 config.Configuration.Article.titre_fonte = ((FontFamily)listeFontesTitre.SelectedValue).ToString();
@@ -80,7 +80,7 @@ namespace JaltaVan
                                 
                 config.Configuration.Menu.titre_taille = MenuTailleTitre.Value;
                 config.Configuration.Menu.titre_couleur = MenuCouleurTitre.Background.ToString();
-                config.Configuration.Menu.titre_fond = MenuCouleurFondTitre.Background.ToString();
+                config.Configuration.Menu.titre_fond = MenuTitreTransparent.IsChecked == true ? Colors.Transparent.ToString() : MenuCouleurFondTitre.Background.ToString();
                 config.Configuration.Menu.titre_fonte = ((FontFamily)MenuListeFontesTitre.SelectedValue).ToString();
 
                 config.Configuration.Menu.description_taille = MenuTailleDescription.Value;
