@@ -2019,13 +2019,13 @@ namespace JaltaVan
                 }
                 frmConfiguration.ShowDialog();
                 frmConfiguration.Close();
-                frmConfiguration = null;
                 Topmost = thisTopmost;
                 _configuration_en_cours = false;
 
                 frmAccueil = new frmAccueil();
                 frmAccueil.Owner = this;
                 frmAccueil.ACTUALISER = frmConfiguration != null;
+                frmConfiguration = null;
                 frmAccueil.ShowDialog();
                 frmAccueil.Close();
                 frmAccueil = null;

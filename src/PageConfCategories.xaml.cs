@@ -209,9 +209,10 @@ namespace JaltaVan
                                 labelCopyRight.Visibility = Visibility.Visible;
 
                                 // The Tag holds the category name, its title and its image path at
-                                // indexes 0, 1 and 2. The add, modify and save handlers read them
-                                // back from here, and a null Tag means no category has been loaded
-                                // yet.
+                                // indexes 0, 1 and 2. The add, modify and save handlers read the
+                                // name back from here (the save takes the title and image from the
+                                // category's .ini on disk), and a null Tag means no category has
+                                // been loaded yet.
                                 listBoxPages.Tag = new Collection<string>() { categorie, sTitre, sImage };
                                 var SectionINI_secondaire = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
 
@@ -1080,8 +1081,10 @@ namespace JaltaVan
 
                     var c = (listBoxPages.Tag as Collection<string>);
                     string categorie = c.ElementAt(0);
-                    string sTitre = c.ElementAt(1);
-                    string sImage = c.ElementAt(2);
+                    // Title and image as on disk, where "Modifier" may have changed them
+                    var SectionINI_categorie = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
+                    string sTitre = SectionINI_categorie.GetValue("Infos categorie", "Titre");
+                    string sImage = SectionINI_categorie.GetValue("Infos categorie", "Image");
 
                     // Vidage de la sauvegarde précédente
                     File.Delete(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
@@ -1121,7 +1124,7 @@ namespace JaltaVan
                             // digits><letter>". For example, the second article of page 3 in Musee
                             // is "Musee 03b". The loader keeps only the digits after the last
                             // space, so this name is what ties an article back to its page.
-                            SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Image", article.Image.Substring(JaltaVan.Length + 1));
+                            SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Image", article.Image.Length > JaltaVan.Length ? article.Image.Substring(JaltaVan.Length + 1) : "");
                             SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Nom", article.Nom);
                             SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Titre", article.Titre);
                             SectionINI_tertiaire.SetValue(categorie + " " + compteur_page.ToString("D2") + lettre, "Description", article.Description);
