@@ -124,8 +124,10 @@ namespace JaltaVan
         {
             try
             {
-                // A non-null hueValue freezes the top colour chosen by hovering, and it enables
+                // The click samples the strip under the pointer, so a later click on another hue
+                // changes the colour. A non-null hueValue freezes that top colour, and it enables
                 // sampling in the gradient.
+                couleurPalette();
                 hueValue = stopToBind.Color;
 
                 // The bitmap is a copy, so it is retaken after every change to the gradient's

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace JaltaVan
@@ -25,8 +26,8 @@ namespace JaltaVan
         {
             // Keeps only digit characters, so a base-only check ignores separators. The brand
             // subclasses test the raw string, so any separator fails their prefix regex.
-            // char.IsDigit also accepts non-ASCII digits, which byte.Parse rejects with a
-            // FormatException.
+            // char.IsDigit also accepts non-ASCII digits, which byte.TryParse rejects: the number
+            // is then refused.
             byte[] digits = new byte[_number.Length];
 
             int len = 0;
@@ -35,14 +36,17 @@ namespace JaltaVan
             {
                 if (char.IsDigit(_number, i))
                 {
-                    digits[len++] = byte.Parse(_number[i].ToString());
+                    if (!byte.TryParse(_number[i].ToString(), out digits[len++]))
+                    {
+                        return false;
+                    }
                 }
             }
 
             // Split runs before the format check but is only indexed after it. Without a "-" the
             // array has one element, and reading [1] would throw.
             string[] dateCurrent = Regex.Split(_expiration, "-");
-            Regex.Split(DateTime.Now.ToString("yyyy-MM"), "-");
+            Regex.Split(DateTime.Now.ToString("yyyy-MM", CultureInfo.InvariantCulture), "-");
 
             if (!Regex.Match(_expiration, @"^\d{4}-\d{2}$").Success)
             {
@@ -61,8 +65,9 @@ namespace JaltaVan
 
             // Expiry must be zero-padded yyyy-MM so that character order matches calendar order.
             // For example, "09" sorts before "10" only because both have two digits. An equal
-            // value returns 0, so the current month is accepted.
-            if (string.Compare(_expiration, DateTime.Now.ToString("yyyy-MM")) == -1)
+            // value returns 0, so the current month is accepted. The current month is written in the
+            // Gregorian calendar, like the form's year list, whatever the culture.
+            if (string.Compare(_expiration, DateTime.Now.ToString("yyyy-MM", CultureInfo.InvariantCulture)) == -1)
             {
                 return false;
             }

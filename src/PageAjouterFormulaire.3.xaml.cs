@@ -643,9 +643,9 @@ namespace JaltaVan
                             options = TextBoxOption.Text.Trim().Split(Environment.NewLine.ToCharArray());
 
                             // RadioButtons that share a GroupName uncheck one another across the
-                            // whole window. Each option field therefore gets a name built from the
-                            // current millisecond, a value from 0 to 999.
-                            string nomGroupe = "Groupe" + DateTime.Now.Millisecond;
+                            // whole window. Each option field therefore gets a name built from a
+                            // new Guid, so two fields never share a group.
+                            string nomGroupe = "Groupe" + Guid.NewGuid().ToString("N");
 
                             for (int i = 0; i < options.Length; i++)
                             {

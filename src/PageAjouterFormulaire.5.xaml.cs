@@ -168,8 +168,8 @@ namespace JaltaVan
                                 }
                                 TextBoxDateNom.Text = nomDate.Text.ToString();
                                 ObligatoireCheckBox.IsChecked = (bool)nomDate.Tag;
-                                champDate.DisplayDateStart = DatePickerMinimum.SelectedDate;
-                                champDate.DisplayDateEnd = DatePickerMaximum.SelectedDate;
+                                DatePickerMinimum.SelectedDate = champDate.DisplayDateStart;
+                                DatePickerMaximum.SelectedDate = champDate.DisplayDateEnd;
                                 break;
 
                             case "MenuItemListe":

@@ -360,13 +360,13 @@ namespace JaltaVan
 
                     borderChamps.Background = brosse_fond;
 
-                    // The copy of the previous picture is removed first. A failed delete is
-                    // ignored so that a locked or missing file cannot block choosing a new
-                    // picture.
+                    // The copy of the previous picture is removed first, unless it is the picked
+                    // file itself, which is copied below. A failed delete is ignored so that a
+                    // locked or missing file cannot block choosing a new picture.
                     string image_path = "";
                     try
                     {
-                        if (File.Exists(image_arriere_plan))
+                        if (File.Exists(image_arriere_plan) && image_arriere_plan != Dlg.FileName)
                         {
                             File.Delete(image_arriere_plan);
                         }

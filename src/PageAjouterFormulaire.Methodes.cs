@@ -496,6 +496,19 @@ namespace JaltaVan
             };
         }
 
+        // Déchargement : le timer de centrage s'arrête, Page_Loaded en crée un autre au retour
+        private void Page_Unloaded(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                _timer.Stop();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "PageAjouterFormulaire : 17", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
+        }
+
         // Validation modification - Ne pas cliquer sur la validation après suppression des éléments !
         private void CheckboxValiderConfiguration_Click(object sender, RoutedEventArgs e)
         {

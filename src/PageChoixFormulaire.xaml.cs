@@ -308,10 +308,10 @@ namespace JaltaVan
                                 {
                                     RSACryptoServiceProvider rsa1 = new RSACryptoServiceProvider(1024);
                                     XmlSerializer xser1 = new XmlSerializer(typeof(AllData));
-                                    FileStream stream1 = File.OpenRead(Path.Combine(drive, "PublicKey.xml"));
-                                    AllData keyData1 = (AllData)xser1.Deserialize(stream1);
+                                    AllData keyData1;
+                                    using (FileStream stream1 = File.OpenRead(Path.Combine(drive, "PublicKey.xml")))
+                                        keyData1 = (AllData)xser1.Deserialize(stream1);
                                     rsa1.ImportParameters(keyData1.RSAParameters);
-                                    stream1.Close();
 
                                     string encryptedData = Convert.ToBase64String(Encrypt("Bonjour le monde", keyData1.RSAParameters));
 
@@ -319,10 +319,10 @@ namespace JaltaVan
 
                                     RSACryptoServiceProvider rsa2 = new RSACryptoServiceProvider(1024);
                                     XmlSerializer xser2 = new XmlSerializer(typeof(AllData));
-                                    FileStream stream2 = File.OpenRead(Path.Combine(drive, "PrivateKey.xml"));
-                                    AllData keyData2 = (AllData)xser2.Deserialize(stream2);
+                                    AllData keyData2;
+                                    using (FileStream stream2 = File.OpenRead(Path.Combine(drive, "PrivateKey.xml")))
+                                        keyData2 = (AllData)xser2.Deserialize(stream2);
                                     rsa2.ImportParameters(keyData2.RSAParameters);
-                                    stream2.Close();
 
                                     string decryptedData = Decrypt(Convert.FromBase64String(encryptedData), keyData2.RSAParameters);
 
@@ -471,24 +471,21 @@ namespace JaltaVan
                                         // Génération du hash MD5 du mot de passe
                                         string hash = BitConverter.ToString((MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(mdpMsgBox)))).Replace("-", string.Empty);
 
-                                        RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(1024);
+                                        RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(2048);
                                         XmlSerializer xser = new XmlSerializer(typeof(AllData));
 
                                         RSAParameters privateKey = rsa.ExportParameters(true);
                                         RSAParameters publicKey = rsa.ExportParameters(false);
 
                                         string cleSecurite = Path.Combine(drive, "PrivateKey.xml");
-                                        FileStream stream = File.OpenWrite(cleSecurite);
-                                        xser.Serialize(stream, new AllData { Nom = nom, Date = date, Hash = hash, RSAParameters = privateKey });
+                                        using (FileStream stream = File.OpenWrite(cleSecurite))
+                                            xser.Serialize(stream, new AllData { Nom = nom, Date = date, Hash = hash, RSAParameters = privateKey });
 
                                         cleSecurite = Path.Combine(drive, "PublicKey.xml");
-                                        FileStream stream2 = File.OpenWrite(cleSecurite);
-                                        xser.Serialize(stream2, new AllData {Nom = nom, Date = date, RSAParameters = publicKey });
+                                        using (FileStream stream2 = File.OpenWrite(cleSecurite))
+                                            xser.Serialize(stream2, new AllData {Nom = nom, Date = date, RSAParameters = publicKey });
 
                                         rsa.Clear();
-
-                                        stream.Close();
-                                        stream2.Close();
 
                                         string cheminFichierCleCible = Path.Combine(
                                         Environment.GetFolderPath(

@@ -854,7 +854,8 @@ namespace JaltaVan
                         textBlock.FontSize = _taille_texte;
                         textBlock.Foreground = _couleur_texte;
                         textBlock.FontFamily = _fonte_texte;
-                        datePicker.SelectedDate = DateTime.Now;
+                        // A required date starts empty, so the visitor has to choose one.
+                        datePicker.SelectedDate = controle.Obligatoire ? (DateTime?)null : DateTime.Now;
                         datePicker.SelectedDateFormat = DatePickerFormat.Long;
                         datePicker.FirstDayOfWeek = DayOfWeek.Monday;
                         datePicker.FontSize = _taille_texte;
@@ -1398,7 +1399,8 @@ namespace JaltaVan
         /// </summary>
         private void showToolTip(FrameworkElement element, string message = "")
         {
-            if (element.GetType() == typeof(TextBox))
+            // The fields are MyTextBox, so the test takes any TextBox.
+            if (element is TextBox)
                 ((TextBox)element).Background = Brushes.Yellow;
             else if (element.GetType() == typeof(DatePicker))
                 ((DatePicker)element).Background = Brushes.Yellow;
@@ -1474,7 +1476,8 @@ namespace JaltaVan
                                     return false;
                                 }
                             }                            
-                                donnees.Add(textBox.Text);
+                                // An optional number still showing the placeholder is unanswered.
+                                donnees.Add(textBox.Text.Trim() == "123" ? "" : textBox.Text);
                         }
                         break;
                     case "MenuItemZoneTexte":
@@ -1514,7 +1517,12 @@ namespace JaltaVan
                             }
                             Regex regex = new Regex(@"^[\w-]+(\.[\w-]+)*@([\w-]+\.)+[a-zA-Z]{2,7}$");
                             var match = regex.Match(textBox.Text);
-                            if (!match.Success)
+                            // An optional e-mail still showing the example address is unanswered.
+                            if (textBox.Text.Trim() == "email@example.com")
+                            {
+                                donnees.Add("");
+                            }
+                            else if (!match.Success)
                             {
                                 showToolTip(textBox, Messages.EMAIL_INCORECTE);
                                 return false;
@@ -1621,8 +1629,9 @@ namespace JaltaVan
                             DatePicker datePicker = stackPanel.Children[1] as DatePicker;
                             if (datePicker == null)
                                 datePicker = (DatePicker)stackPanel.Children[2];
-                            // A required date is refused while its value equals DateTime.Today.
-                            if ((bool)textBlock.Tag && datePicker.SelectedDate == DateTime.Today)
+                            // A required date is refused while no date is chosen; any chosen
+                            // date, today included, is accepted.
+                            if ((bool)textBlock.Tag && datePicker.SelectedDate == null)
                             {
                                 showToolTip(datePicker);
                                 return false;
@@ -1760,7 +1769,8 @@ namespace JaltaVan
                         var value1 = Encrypt(subString, deserializedAllDataLocal.RSAParameters);
                         // Every encrypted piece is written as Base64 followed by a tab, so a
                         // stored answer is a tab-terminated list of blocks. With a 1024-bit key
-                        // each block is 128 bytes, which is 172 Base64 characters.
+                        // each block is 128 bytes, which is 172 Base64 characters; with the
+                        // 2048-bit keys created now, 256 bytes and 344 characters.
                         stringBuilder.Append(Convert.ToBase64String(value1) + "\t");
                     }
                     // The answer is replaced in place, so donnees keeps the same order and the

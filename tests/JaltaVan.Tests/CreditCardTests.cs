@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 namespace JaltaVan.Tests
@@ -31,11 +32,30 @@ namespace JaltaVan.Tests
         // Cryptogramme : 4 chiffres pour AmEx, 3 pour les autres
         [InlineData(CardType.AmericanExpress, "378282246310005", 2, "123", false)]
         [InlineData(CardType.Visa, "4111111111111111", 2, "1234", false)]
+        // Chiffres pleine chasse d'un clavier mobile : refusés, sans exception
+        [InlineData(CardType.VisaElectron, "4026\uFF10\uFF10\uFF10\uFF10\uFF10\uFF10\uFF10\uFF10\uFF10\uFF10\uFF10\uFF12", 2, "123", false)]
         public void ControleDeLaCarte(CardType type, string numero, int decalageAnnees, string cvv, bool attendu)
         {
-            string expiration = DateTime.Now.AddYears(decalageAnnees).ToString("yyyy-MM");
+            string expiration = DateTime.Now.AddYears(decalageAnnees).ToString("yyyy-MM", CultureInfo.InvariantCulture);
 
             Assert.Equal(attendu, CreditCard.GetCardByType(type, numero, expiration, cvv).IsValid());
+        }
+
+        [Fact]
+        public void ExpirationComparéeEnCalendrierGrégorien()
+        {
+            // L'année de la liste du formulaire est grégorienne, quelle que soit la culture (ici bouddhiste)
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                string expiration = (DateTime.Now.Year + 2) + "-01";
+                Assert.True(CreditCard.GetCardByType(CardType.Visa, "4111111111111111", expiration, "123").IsValid());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
