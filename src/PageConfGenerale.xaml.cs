@@ -29,6 +29,7 @@ namespace JaltaVan
         private TabControl _tab;
         private string _nouveauSon1;
         private string _nouveauSon2;
+        private System.ComponentModel.CancelEventHandler _avertirFermeture;
         /// <summary>
         /// Numero is the culture code used for CultureInfo, the registry and the example-forms
         /// lookup; Nom is the text the list shows.
@@ -326,6 +327,7 @@ namespace JaltaVan
                 key_2 = key.OpenSubKey("Software\\JaltaVan", true);
                 if (key_2 == null) { key_2 = key.CreateSubKey("Software\\JaltaVan"); }
                 key_2.SetValue("Langue", langue);
+                key_2.Close();
                 key.Close();
 
                 // SONS
@@ -444,6 +446,7 @@ namespace JaltaVan
                 key_2 = key.OpenSubKey("Software\\JaltaVan", true);
                 if (key_2 == null) { key_2 = key.CreateSubKey("Software\\JaltaVan"); }
                 key_2.SetValue("Theme", listeThemes.SelectedValue.ToString());
+                key_2.Close();
                 key.Close();
 
                 verifierLesFontes();
@@ -503,7 +506,8 @@ namespace JaltaVan
                         key = Microsoft.Win32.Registry.CurrentUser;
                         key_2 = key.OpenSubKey("Software\\JaltaVan", true);
                         if (key_2 == null) { key_2 = key.CreateSubKey("Software\\JaltaVan"); }
-                        key_2.SetValue("Theme", "Theme");
+                        key_2.SetValue("Theme", theme);
+                        key_2.Close();
                         key.Close();
                         MainWindow mainWindow = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
                         frmAccueil frmAccueil = Application.Current.Windows.OfType<frmAccueil>().FirstOrDefault();
@@ -603,7 +607,10 @@ namespace JaltaVan
                 RadioLecteurJouer.Content = Messages.FONCTIONNEMENT_JOUER;
 
                 // AVERTIR D'UNE SAUVEGARDE ET POSSIBILITÉ D'ANNULER
-                _win.Closing += (ss, ee) =>
+                // This method runs again at each language change, so the previous handler is
+                // removed before the new one is attached.
+                _win.Closing -= _avertirFermeture;
+                _avertirFermeture = (ss, ee) =>
                 {
                     try
                     {
@@ -630,6 +637,7 @@ namespace JaltaVan
                         MessageBox.Show(exception.Message, "PageConfGenerale : 11", MessageBoxButton.OK, MessageBoxImage.Error);
                     }
                 };
+                _win.Closing += _avertirFermeture;
             }
             catch (Exception exception)
             {

@@ -209,7 +209,7 @@ namespace JaltaVan
                         {
                             // Failures while removing the earlier copy are ignored, so a missing
                             // or locked file does not stop the new image from being taken.
-                            if (File.Exists(accueil_image_arriere_plan))
+                            if (File.Exists(accueil_image_arriere_plan) && accueil_image_arriere_plan != openFileDlg.FileName)
                             {
                                 File.Delete(accueil_image_arriere_plan);
                             }
@@ -233,8 +233,8 @@ namespace JaltaVan
                             File.Copy(openFileDlg.FileName, nouveau_nom_fichier, true);
                         }
 
-                        // This field holds the copy's path; the next pick or a clear deletes
-                        // whatever file it names.
+                        // This field holds the copy's path; a later pick of another file or a
+                        // clear deletes whatever file it names.
                         accueil_image_arriere_plan = nouveau_nom_fichier;
 
                         // Remembered for the next dialog of either picker.
@@ -622,7 +622,7 @@ namespace JaltaVan
                         // supprime le precedent
                         try
                         {
-                            if (File.Exists(menu_image_arriere_plan))
+                            if (File.Exists(menu_image_arriere_plan) && menu_image_arriere_plan != openFileDlg.FileName)
                             {
                                 File.Delete(menu_image_arriere_plan);
                             }

@@ -110,9 +110,11 @@ namespace JaltaVan
                 int index = OmbreMenuTitre.ShadowId;
                 if (index > 0)
                 {
-                    // Picking a shadow for the menu title also ticks the transparent option.
-                    // Clearing the shadow leaves that box as it is.
+                    // Picking a shadow for the menu title also ticks the transparent option and
+                    // makes the title background transparent. Clearing the shadow leaves both as
+                    // they are.
                     MenuTitreTransparent.IsChecked = true;
+                    MenuCouleurFondTitre.Background = Brushes.Transparent;
                     apercuMenuTitre.Effect = new System.Windows.Media.Effects.DropShadowEffect()
                     {
                         Color = (Color)ColorConverter.ConvertFromString(config.Configuration.Ombres[index - 1].Couleur),
@@ -126,9 +128,6 @@ namespace JaltaVan
                 {
                     apercuMenuTitre.ClearValue(TextBlock.EffectProperty);
                 }
-                // This runs on both branches, so the menu title background turns transparent even
-                // when the shadow is removed.
-                MenuCouleurFondTitre.Background = Brushes.Transparent;
             }
             catch (Exception ex)
             {
@@ -349,11 +348,12 @@ namespace JaltaVan
                     apercuBouttonFermer.Background = imageBrush;
 
                     String path = "";
-                    // The previous stored copy is deleted first. Failures are ignored so that a
-                    // locked or missing file does not stop the new pick.
+                    // The previous stored copy is deleted first, unless it is the file just
+                    // picked. Failures are ignored so that a locked or missing file does not stop
+                    // the new pick.
                     try
                     {
-                        if (File.Exists(article_image_bouton_fermer))
+                        if (File.Exists(article_image_bouton_fermer) && article_image_bouton_fermer != openFileDialog.FileName)
                         {
                             File.Delete(article_image_bouton_fermer);
                         }

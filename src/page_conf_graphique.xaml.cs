@@ -321,6 +321,7 @@ namespace JaltaVan
                 // The active theme is recorded by its configuration name under the current user.
                 subkey.SetValue("Theme", config.Configuration.Nom);
 
+                subkey.Close();
                 key.Close();
 
 
