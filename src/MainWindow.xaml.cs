@@ -889,9 +889,10 @@ namespace JaltaVan
 
                 string[] Dossiertextures = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Images\Textures"), "*.png", SearchOption.TopDirectoryOnly);
                 Array.Sort(Dossiertextures);
-                // arriere_plan_motif is a 1-based index into the .png textures sorted by name. 0
-                // uses arriere_plan_image instead. Textures are always tiled.
-                if (Dossiertextures != null && config.Configuration.Menu.arriere_plan_motif > 0)
+                // arriere_plan_motif is a 1-based index into the .png textures sorted by name. 0,
+                // or a number past the last texture, uses arriere_plan_image instead. Textures
+                // are always tiled.
+                if (Dossiertextures != null && config.Configuration.Menu.arriere_plan_motif > 0 && config.Configuration.Menu.arriere_plan_motif <= Dossiertextures.Length)
                 {
                     imgname = Dossiertextures[config.Configuration.Menu.arriere_plan_motif - 1];
                 }
@@ -1028,10 +1029,15 @@ namespace JaltaVan
                     // goes forward.
                     if (_glisseStart1 != new Point() && p.X > _glisseStart1.X + 300) // DPI 150%
                     {
-                        // Clamped at the first page, which is then shown again.
+                        // Clamped at the first page, which is then shown again. The -1 left by the
+                        // presentation also gives the first page.
                         if (imageIndex > 0)
                         {
                             imageIndex--;
+                        }
+                        else
+                        {
+                            imageIndex = 0;
                         }
                         if (pages.Count > imageIndex)
                         {
@@ -1318,7 +1324,7 @@ namespace JaltaVan
                                     rang++;
                                 }
 
-                                if (picto.Numero == imageIndex + 1 || config.Configuration.Montrer == Montrer.Categorie)
+                                if (!_fermeeParForce && (picto.Numero == imageIndex + 1 || config.Configuration.Montrer == Montrer.Categorie))
                                 {
                                     if (articleIndex != rang || picto.Numero != imageIndex + 1)
                                     {
@@ -1479,7 +1485,7 @@ namespace JaltaVan
 
             string[] Dossiertextures = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Images\Textures"), "*.png", SearchOption.TopDirectoryOnly);
             Array.Sort(Dossiertextures);
-            if (Dossiertextures != null && config.Configuration.Menu.arriere_plan_motif > 0)
+            if (Dossiertextures != null && config.Configuration.Menu.arriere_plan_motif > 0 && config.Configuration.Menu.arriere_plan_motif <= Dossiertextures.Length)
             {
                 imgname = Dossiertextures[config.Configuration.Menu.arriere_plan_motif - 1];
             }
@@ -1702,9 +1708,10 @@ namespace JaltaVan
                 }
                 previous = item.Numero;
 
-                // Encodes the page number plus the article's rank on that page. The second article
-                // of page 3 gives 3 + 2 × 0.01 = 3.02. The double-to-decimal conversion keeps 15
-                // significant digits, so the value comes back as exactly 3.02.
+                // Encodes the page number plus the article's rank on that page, in the two decimal
+                // places (ranks 1 to 99): the second article of page 3 gives 3 + 2 × 0.01 = 3.02,
+                // the tenth 3.1. The double-to-decimal conversion keeps 15 significant digits, so
+                // the value comes back as exactly 3.02.
                 imaC1.Tag = (decimal)(item.Numero + ((double)compteur * 0.01));
                 // The panel carries the same tag. Math.Floor of it gives the page number used to
                 // scroll the menu to the current page.
@@ -1730,10 +1737,9 @@ namespace JaltaVan
                             iis = iis - (decimal)iHa;
 
                             decimal i; // position de l'image dans la liste de droite
-                            // Drops the leading "0" and the decimal separator, whichever character
-                            // the culture uses. Both "0.02" and "0,02" give "02", parsed as 2. On
-                            // a parse failure i stays 0.
-                            decimal.TryParse(((decimal)iis).ToString().Substring(2), out i);
+                            // The two decimal places are the rank, whatever the culture's
+                            // separator: 0.02 gives 2 and 0.1 (rank 10) gives 10.
+                            i = iis * 100;
 
                             if (pages.Count > iHa - 1)
                             {

@@ -176,7 +176,8 @@ namespace JaltaVan
                     textboxSaisie1.Focus();
                 }
 
-                // Stays true while the dialog is up; only the OK and Annuler handlers reset it.
+                // Stays true while the dialog is up; Window_Closing resets it, whichever way the
+                // dialog closes.
                 Application.Current.Properties["msgboxagba"] = true;
             }
             catch (Exception ex) { MessageBox.Show(ex.Message, "MsgBox : 02", MessageBoxButton.OK, MessageBoxImage.Error); }
@@ -215,6 +216,7 @@ namespace JaltaVan
         //*******************************************************************
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            Application.Current.Properties["msgboxagba"] = false;
         }
     }
 

@@ -235,6 +235,11 @@ namespace JaltaVan
                     break;
                 }
 
+                // A decode failure above started the dialog timer, which Window_Closed would stop
+                // before it ticks, so its message is shown now.
+                if (_timerAfficherDialog.IsEnabled)
+                    timerAfficherDialog_Tick(this, EventArgs.Empty);
+
                 // The home screen closes once the category is loaded into the main window.
                 Close();
 
@@ -252,7 +257,7 @@ namespace JaltaVan
                 // "presentation_en_cours" must already hold a bool, otherwise the cast throws and
                 // the message shows "frmAccueil : 03". While a slideshow is running, the next step
                 // comes after 3 seconds, otherwise after PresentationDelai.
-                _timerPresentation.Interval = TimeSpan.FromSeconds((bool)Application.Current.Properties["presentation_en_cours"] ? 3 : config.Configuration.PresentationDelai);
+                _timerPresentation.Interval = TimeSpan.FromSeconds((bool)Application.Current.Properties["presentation_en_cours"] ? 3 : Math.Max(0, config.Configuration.PresentationDelai));
                 // A PresentationDelai of 0 or less disables the slideshow.
                 if (config.Configuration.PresentationDelai > 0)
                 {
@@ -305,9 +310,10 @@ namespace JaltaVan
             folder = System.IO.Path.Combine(folder, @"Images\Textures");
             files = Directory.GetFiles(folder, "*.png", SearchOption.TopDirectoryOnly);
             // Sorted so that arriere_plan_motif N picks the Nth texture by file name, 1-based.
-            // Motif 3 gives files[2]. A motif of 0 falls back to arriere_plan_image.
+            // Motif 3 gives files[2]. A motif of 0, or one past the last texture, falls back to
+            // arriere_plan_image.
             Array.Sort(files);
-            if (files != null && config.Configuration.Accueil.arriere_plan_motif > 0)
+            if (files != null && config.Configuration.Accueil.arriere_plan_motif > 0 && config.Configuration.Accueil.arriere_plan_motif <= files.Length)
                 backgroundImage = files[config.Configuration.Accueil.arriere_plan_motif - 1];
             else
                 backgroundImage = config.Configuration.Accueil.arriere_plan_image;

@@ -562,8 +562,7 @@ namespace JaltaVan
                         showVideoPlayer();
                         millisecondes = 9000;
                     }
-
-                    if (cheminFichierAudio != String.Empty)
+                    else if (cheminFichierAudio != String.Empty)
                     {
                         showAudioPlayer();
                         millisecondes = 9000;
@@ -944,9 +943,10 @@ namespace JaltaVan
 		{
 			try
 			{
-				// The bar's visibility doubles as the audio player state. Hidden opens the audio
-				// player after closing the video one; Visible or Collapsed closes it.
-				if (this.progressAudioBarre.Visibility == Visibility.Hidden)
+				// The bar's visibility doubles as the audio player state. Hidden or Collapsed (as
+				// when the window opens) opens the audio player after closing the video one;
+				// Visible closes it.
+				if (this.progressAudioBarre.Visibility != Visibility.Visible)
 				{
 					this.hideVideoPlayer();
 					this.showAudioPlayer();

@@ -39,10 +39,10 @@ namespace JaltaVan
 
                 WindowStyle = WindowStyle.None;
                 ResizeMode = ResizeMode.NoResize;
-                Left = 0;
-                Top = 0;
-                // Left/Top 0 with the virtual-screen size makes the borderless window span every
-                // monitor.
+                Left = SystemParameters.VirtualScreenLeft;
+                Top = SystemParameters.VirtualScreenTop;
+                // The virtual-screen origin and size make the borderless window span every
+                // monitor, also one left of or above the primary.
                 Width = SystemParameters.VirtualScreenWidth;
                 Height = SystemParameters.VirtualScreenHeight;
                 Topmost = true;
@@ -55,11 +55,11 @@ namespace JaltaVan
                 ///
                 String[] mesFichiers = Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Images\\Textures"), "*.png", System.IO.SearchOption.TopDirectoryOnly);
                 // Sorting by full path makes arriere_plan_motif a stable 1-based index: 3 picks
-                // the third PNG alphabetically. A value above the file count throws into the
-                // catch.
+                // the third PNG alphabetically. A value above the file count falls back to
+                // arriere_plan_image.
                 Array.Sort(mesFichiers);
                 String imagePath;
-                if (mesFichiers != null && config.Configuration.Accueil.arriere_plan_motif > 0)
+                if (mesFichiers != null && config.Configuration.Accueil.arriere_plan_motif > 0 && config.Configuration.Accueil.arriere_plan_motif <= mesFichiers.Length)
                 {
                     imagePath = mesFichiers[config.Configuration.Accueil.arriere_plan_motif - 1];
                 }
