@@ -125,6 +125,8 @@ namespace JaltaVan
                 };
                 timer.Tick += timer_Tick;
                 timer.Start();
+                // Stopped when the page leaves the frame, so it no longer ticks nor keeps the page.
+                Unloaded += (s, a) => timer.Stop();
             }
             catch (Exception ex) { MessageBox.Show(ex.Message, "PageAjouterAudio : 02", MessageBoxButton.OK, MessageBoxImage.Error); }
         }
@@ -149,6 +151,8 @@ namespace JaltaVan
                     // Deletion is deferred to the save click. The path is built from the category
                     // folder plus the displayed name.
                     fichier_a_supprimer = Path.Combine(JaltaVan, _categorie + "_articles", textboxNom.Text);
+                    // A file chosen but not yet saved is no longer copied.
+                    fichier_a_copier = null;
 
                     // Clearing raises TextChanged, which sets _audioModifie back to true, so
                     // saving then writes an empty Audio entry.
@@ -211,11 +215,11 @@ namespace JaltaVan
             { 
                 if (mediaPlayer.Source != null)
                 {
-                    // NaturalDuration has no TimeSpan until the media has opened. "mm" drops
-                    // hours, so 65 minutes shows as "05".
+                    // NaturalDuration has no TimeSpan until the media has opened. Minutes are
+                    // counted in total, so 65 minutes shows as "65".
                     if (mediaPlayer.NaturalDuration.HasTimeSpan)
                     {
-                        LabelTime.Content = String.Format("{0} / {1}", mediaPlayer.Position.ToString(@"mm\:ss"), mediaPlayer.NaturalDuration.TimeSpan.ToString(@"mm\:ss"));
+                        LabelTime.Content = String.Format("{0:00}:{1:ss} / {2:00}:{3:ss}", (int)mediaPlayer.Position.TotalMinutes, mediaPlayer.Position, (int)mediaPlayer.NaturalDuration.TimeSpan.TotalMinutes, mediaPlayer.NaturalDuration.TimeSpan);
                     }
                 }
             }
@@ -277,7 +281,7 @@ namespace JaltaVan
                         // Copier le fichier a copier
                         fichierNom = Path.GetFileName(fichier_a_copier);
                         destFile = Path.Combine(JaltaVan, _categorie + "_articles", fichierNom);
-                        // Skips copying a file onto itself. Copy errors are swallowed; the
+                        // Skips copying a file onto itself. A copy error is shown; the
                         // File.Exists checks below then decide what gets stored.
                         if (fichier_a_copier != destFile)
                         {
@@ -286,7 +290,7 @@ namespace JaltaVan
                                 // Overwrites a same-named file already in the category folder.
                                 File.Copy(fichier_a_copier, destFile, true);
                             }
-                            catch { }
+                            catch (Exception ex) { MessageBox.Show(ex.Message, "PageAjouterAudio : 06", MessageBoxButton.OK, MessageBoxImage.Error); }
                         }
                     }
 

@@ -37,8 +37,8 @@ namespace JaltaVan
         private ObservableCollection<Article> collectionArticles = new ObservableCollection<Article>();
 
         /// <summary>
-        /// Image paths of pages and articles removed since the last save. The list is emptied once
-        /// the files are deleted.
+        /// Image paths of pages and articles removed or replaced since the last save. The list is
+        /// emptied once the files are deleted, or when a category is loaded and changes discarded.
         /// </summary>
         private Collection<string> fichiersASupprimer = new Collection<string>();
         /// <summary>
@@ -53,7 +53,7 @@ namespace JaltaVan
  		private System.Windows.Window _win;
 		private System.Windows.Controls.TabControl _tab;
         /// <summary>
-        /// Path of the last category folder found when the page was built.
+        /// Name of the last category found when the page was built.
         /// </summary>
         private String _dossier = "";
 
@@ -142,14 +142,14 @@ namespace JaltaVan
                     // root.
                     foreach (var dossier in Directory.GetDirectories(JaltaVan, "*_articles"))
                     {
-                        // After the loop _dossier holds the path of the last folder enumerated.
-                        _dossier = dossier;
                         // categorie, sTitre, sImage, imagebase and txtTitre are declared inside
                         // the loop, so each category's lambdas capture their own values. Declaring
                         // them outside the loop would make every button act on the last category.
                         string categorie = new DirectoryInfo(dossier).Name;
                         // "_articles" is 9 characters long, so "Musee_articles" becomes "Musee".
                         categorie = categorie.Substring(0, categorie.Length - 9);
+                        // After the loop _dossier holds the name of the last category enumerated.
+                        _dossier = categorie;
                         IniFile SectionINI = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
 
                         string sTitre = SectionINI.GetValue("Infos categorie", "Titre");
@@ -204,6 +204,8 @@ namespace JaltaVan
 
                                 listePagesModifiee = false;
                                 listeArticlesModifiee = false;
+                                // The images queued by the discarded changes are kept.
+                                fichiersASupprimer.Clear();
 
                                 bouttonEnregistrer.Visibility = Visibility.Hidden;
                                 labelCopyRight.Visibility = Visibility.Visible;
@@ -818,15 +820,15 @@ namespace JaltaVan
 
                             var page = listBoxPages.SelectedItem as oPage;
                             
-                            // On supprime l'ancien fichier
+                            // On supprime l'ancien fichier à l'enregistrement
                             try
                             {
-                                // Unlike a deleted page's image, the replaced image is removed at
-                                // once, and only when the new file has a different path. A failure
-                                // to delete is ignored.
+                                // Like a deleted page's image, the replaced image is queued and
+                                // deleted by the save, and only when the new file has a different
+                                // path.
                                 if (page.Image != cheminCategorie)                                
                                     if (File.Exists(page.Image))                                
-                                        File.Delete(page.Image);                                
+                                        fichiersASupprimer.Add(page.Image);                                
                             }
                             catch{}
 
@@ -1076,9 +1078,6 @@ namespace JaltaVan
                 if (listePagesModifiee || listeArticlesModifiee)
                 {
                     // Enregistrement dans le fichier de configuration de la catégorie
-                    listePagesModifiee = false;
-                    listeArticlesModifiee = false;
-
                     var c = (listBoxPages.Tag as Collection<string>);
                     string categorie = c.ElementAt(0);
                     // Title and image as on disk, where "Modifier" may have changed them
@@ -1086,13 +1085,14 @@ namespace JaltaVan
                     string sTitre = SectionINI_categorie.GetValue("Infos categorie", "Titre");
                     string sImage = SectionINI_categorie.GetValue("Infos categorie", "Image");
 
-                    // Vidage de la sauvegarde précédente
-                    File.Delete(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
-                    File.Delete(System.IO.Path.Combine(JaltaVan, categorie + "_articles.ini"));
-
                     // Création de la nouvelle sauvegarde
                     var SectionINI_secondaire = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
                     var SectionINI_tertiaire = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + "_articles.ini"));
+
+                    // Vidage de la sauvegarde précédente, en mémoire : les fichiers sur le disque
+                    // restent tels quels jusqu'aux Save() ci-dessous
+                    SectionINI_secondaire.GetSections().Clear();
+                    SectionINI_tertiaire.GetSections().Clear();
 
                     // Sauvegarde de la catégorie
                     SectionINI_secondaire.SetValue("Infos categorie", "Image", sImage);
@@ -1141,13 +1141,19 @@ namespace JaltaVan
                     // Both files are written only after every page and article has been set.
                     SectionINI_secondaire.Save();
                     SectionINI_tertiaire.Save();
+                    // Cleared only once both files are written, so a failed save still warns
+                    // before the changes are lost.
+                    listePagesModifiee = false;
+                    listeArticlesModifiee = false;
 
                     // Suppression des fichiers images cocnernant les éléments supprimés depuis lla dernière sauvegarde
                     foreach (var fichier in fichiersASupprimer)
                     {
                         try
                         {
-                            File.Delete(fichier);
+                            // A file chosen again since it was queued is still in use and kept.
+                            if (!collectionPages.Any(p => p.Image == fichier || p.Articles.Any(a => a.Image == fichier)))
+                                File.Delete(fichier);
                         }
                         catch
                         {

@@ -105,6 +105,8 @@ namespace JaltaVan {
                 };
                 timer.Tick += timer_Tick;
                 timer.Start();
+                // Stopped when the page leaves the frame, so it no longer ticks nor keeps the page.
+                Unloaded += (s, a) => timer.Stop();
             }
             catch (Exception erreur) {
                 MessageBox.Show(erreur.Message, "PageAjouterVideo : 02", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -122,6 +124,8 @@ namespace JaltaVan {
                     LabelEnregistrer.Content = Messages.ENREGISTRER;
                     // The file is only marked here; it is deleted when the page is saved.
                     fichier_a_supprimer = Path.Combine(JaltaVan, _categorie + "_articles", textboxNom.Text);
+                    // A video chosen but not yet saved is no longer copied.
+                    fichier_a_copier = null;
                     // Clearing the text raises TextChanged, which sets _videoModifiee back to
                     // true, so saving clears the Video entry.
                     textboxNom.Text = "";
@@ -175,8 +179,8 @@ namespace JaltaVan {
                     // HasTimeSpan stays false until the media has opened, so nothing is shown
                     // before then.
                     if (mediaPlayer.NaturalDuration.HasTimeSpan) {
-                        // A position of 75 seconds shows as "01:15".
-                        LabelTime.Content = $"{mediaPlayer.Position.ToString(@"mm\:ss")} / {mediaPlayer.NaturalDuration.TimeSpan.ToString(@"mm\:ss")}";
+                        // A position of 75 seconds shows as "01:15", and 75 minutes as "75:00".
+                        LabelTime.Content = $"{(int)mediaPlayer.Position.TotalMinutes:00}:{mediaPlayer.Position:ss} / {(int)mediaPlayer.NaturalDuration.TimeSpan.TotalMinutes:00}:{mediaPlayer.NaturalDuration.TimeSpan:ss}";
                     }
                 }
             }
@@ -233,12 +237,12 @@ namespace JaltaVan {
                         // file cannot be copied onto itself.
                         if (fichier_a_copier != destFile) {
                             try {
-                                // Overwrites any file of the same name. A failure is ignored, and
+                                // Overwrites any file of the same name. A failure is shown, and
                                 // only File.Exists(destFile) decides what is recorded.
                                 File.Copy(fichier_a_copier, destFile, true);
                             }
-                            catch {
-
+                            catch (Exception erreur) {
+                                MessageBox.Show(erreur.Message, "PageAjouterVideo : 06", MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                         }
                     }
