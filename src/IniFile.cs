@@ -21,10 +21,10 @@ namespace JaltaVan
             Dictionary<string, string> section = null;
             foreach (string ligne in File.ReadAllLines(chemin, Encoding.UTF8))
             {
-                string l = ligne.Trim();
+                string ligneNette = ligne.Trim();
                 int egal = ligne.IndexOf('=');
-                if (l.StartsWith("[") && l.EndsWith("]"))
-                    section = Section(l.Substring(1, l.Length - 2));
+                if (ligneNette.StartsWith("[") && ligneNette.EndsWith("]"))
+                    section = Section(ligneNette.Substring(1, ligneNette.Length - 2));
                 else if (section != null && egal > 0)
                     // Coupe au premier '=' : la valeur garde ses '=', '\' et tabulations
                     section[ligne.Substring(0, egal).Trim()] = ligne.Substring(egal + 1);
