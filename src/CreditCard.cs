@@ -45,20 +45,19 @@ namespace JaltaVan
 
             // Split runs before the format check but is only indexed after it. Without a "-" the
             // array has one element, and reading [1] would throw.
-            string[] dateCurrent = Regex.Split(_expiration, "-");
-            Regex.Split(DateTime.Now.ToString("yyyy-MM", CultureInfo.InvariantCulture), "-");
+            string[] expirationParts = Regex.Split(_expiration, "-");
 
             if (!Regex.Match(_expiration, @"^\d{4}-\d{2}$").Success)
             {
                 return false;
             }
 
-            if (!Regex.Match(dateCurrent[0], @"^20\d{2}$").Success)
+            if (!Regex.Match(expirationParts[0], @"^20\d{2}$").Success)
             {
                 return false;
             }
 
-            if (!Regex.Match(dateCurrent[1], @"^[0][1-9]|[1][0-2]$").Success)
+            if (!Regex.Match(expirationParts[1], @"^[0][1-9]|[1][0-2]$").Success)
             {
                 return false;
             }
