@@ -38,9 +38,9 @@ namespace JaltaVan
                 // Setting SelectedIndex to the value it already has raises no SelectionChanged, so
                 // it is cleared to -1 and then restored to force anything bound to the selection
                 // to reload the article.
-                int temp = _listbox.SelectedIndex;
+                int indexSelectionne = _listbox.SelectedIndex;
                 _listbox.SelectedIndex = -1;
-                _listbox.SelectedIndex = temp;
+                _listbox.SelectedIndex = indexSelectionne;
                 (_tab.Items[1] as TabItem).IsSelected = true;
             }
             catch (Exception ex)
@@ -67,9 +67,9 @@ namespace JaltaVan
                     article_fichier.SetValue(string.Concat(_categorie, " ", (_numeroPage + 1).ToString("D2"), lettre_selection), "Formulaire", "");
                     article_fichier.Save();
 
-                    int temp = _listbox.SelectedIndex;
+                    int indexSelectionne = _listbox.SelectedIndex;
                     _listbox.SelectedIndex = -1;
-                    _listbox.SelectedIndex = temp;
+                    _listbox.SelectedIndex = indexSelectionne;
                 }
                 (_tab.Items[1] as TabItem).IsSelected = true;
             }
@@ -105,10 +105,10 @@ namespace JaltaVan
         //---------------------------------------------------------------------
         private void CheckBox_Click(object sender, RoutedEventArgs e)
         {
-            CheckBox toto = sender as CheckBox;
-            if (toto.IsChecked == true)
+            CheckBox caseCarte = sender as CheckBox;
+            if (caseCarte.IsChecked == true)
             {
-                _listCheckBox.Add(toto);
+                _listCheckBox.Add(caseCarte);
                 // At most five boxes stay ticked. Ticking a sixth unticks the oldest. Setting
                 // IsChecked in code raises no Click, so the oldest is also removed from the list
                 // here.
@@ -120,7 +120,7 @@ namespace JaltaVan
             }
             else
             {
-                _listCheckBox.Remove(toto);
+                _listCheckBox.Remove(caseCarte);
             }
         }
         //---------------------------------------------------------------------
@@ -377,11 +377,11 @@ namespace JaltaVan
                     }
 
                     string image_base = Path.GetFileNameWithoutExtension(Dlg.FileName);
-                    string extention = Path.GetExtension(Dlg.FileName);
+                    string extension = Path.GetExtension(Dlg.FileName);
                     // The copy is kept under the application data folder as the picked name plus
                     // "_m", so "fond.png" becomes "fond_m.png". Pictures with the same name from
                     // different folders share one copy, which the next File.Copy overwrites.
-                    image_path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "JaltaVan", image_base + "_m" + extention);
+                    image_path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "JaltaVan", image_base + "_m" + extension);
                     // The copy is skipped when the picked file is already the stored copy.
                     if (Dlg.FileName != image_path)
                     {

@@ -546,7 +546,7 @@ namespace JaltaVan
             this.labelCopyRight.Visibility = Visibility.Hidden;
             try
             {
-                ListBoxItem lbizp = null;
+                ListBoxItem itemPrecedent = null;
                 ListBoxItem lbi = (ListBoxItem)listBoxChamps.SelectedItem;
                 if (lbi != null)
                 {
@@ -595,16 +595,16 @@ namespace JaltaVan
                         }
                         else
                         {
-                            lbizp = (ListBoxItem)listBoxChamps.Items[idx - 1];
-                            if (Grid.GetColumnSpan(lbizp) == 2)
+                            itemPrecedent = (ListBoxItem)listBoxChamps.Items[idx - 1];
+                            if (Grid.GetColumnSpan(itemPrecedent) == 2)
                             {
                                 _col = 0;
                             }
-                            else if (lbizp.HorizontalAlignment == HorizontalAlignment.Left)
+                            else if (itemPrecedent.HorizontalAlignment == HorizontalAlignment.Left)
                             {
                                 _col = 0;
                             }
-                            else if (lbizp.HorizontalAlignment == HorizontalAlignment.Right)
+                            else if (itemPrecedent.HorizontalAlignment == HorizontalAlignment.Right)
                             {
                                 // The previous field sat in column 0, so the next field goes back
                                 // to column 1 of that same row. For example, with A at (0,0) and B

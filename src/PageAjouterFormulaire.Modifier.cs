@@ -100,26 +100,26 @@ namespace JaltaVan
                             case "MenuItemEmail":
 
                                 TextBlock emailNom = grillePourModifier.Children[0] as TextBlock;
-                                TextBox emailTaille = grillePourModifier.Children[1] as TextBox;
-                                if (emailTaille == null)
+                                TextBox champEmail = grillePourModifier.Children[1] as TextBox;
+                                if (champEmail == null)
                                 {
-                                    emailTaille = grillePourModifier.Children[2] as TextBox;
+                                    champEmail = grillePourModifier.Children[2] as TextBox;
                                 }
                                 TextBoxEmailNom.Text = emailNom.Text.ToString();
-                                UpDownEmailTaille.Value = (int)emailTaille.Width;
+                                UpDownEmailTaille.Value = (int)champEmail.Width;
                                 ObligatoireCheckBox.IsChecked = (bool)emailNom.Tag;
                                 break;
 
                             case "MenuItemTelephone":
 
                                 TextBlock telephoneNom = grillePourModifier.Children[0] as TextBlock;
-                                TextBox telephoneTaille = grillePourModifier.Children[1] as TextBox;
-                                if (telephoneTaille == null)
+                                TextBox champTelephone = grillePourModifier.Children[1] as TextBox;
+                                if (champTelephone == null)
                                 { 
-                                    telephoneTaille = grillePourModifier.Children[2] as TextBox;
+                                    champTelephone = grillePourModifier.Children[2] as TextBox;
                                 }
                                 TextBoxTelephoneNom.Text = telephoneNom.Text.ToString();
-                                UpDownTelephoneTaille.Value = (int)telephoneTaille.Width;
+                                UpDownTelephoneTaille.Value = (int)champTelephone.Width;
                                 ObligatoireCheckBox.IsChecked = (bool)telephoneNom.Tag;
                                 break;
 
@@ -227,19 +227,19 @@ namespace JaltaVan
                                 TextBoxCocher.Text = cocherValeurs;
                                 break;
 
-                            // The Button's Content must be a Label, otherwise nomeBouton is null
+                            // The Button's Content must be a Label, otherwise labelBouton is null
                             // and reading its Content throws.
                             case "MenuItemBouton":
 
                                 // The button, title, presentation and information cases never set
                                 // ObligatoireCheckBox, so it keeps its previous value.
-                                Button nomBouton = grillePourModifier.Children[0] as Button;
-                                Label nomeBouton = nomBouton.Content as Label;
+                                Button boutonChamp = grillePourModifier.Children[0] as Button;
+                                Label labelBouton = boutonChamp.Content as Label;
 
-                                TextBoutonBoxNom.Text = nomeBouton.Content.ToString();
+                                TextBoutonBoxNom.Text = labelBouton.Content.ToString();
 
-                                UpDownBoutonLargeur.Value = (int)nomBouton.Width;
-                                UpDownBoutonHauteur.Value = (int)nomBouton.Height;
+                                UpDownBoutonLargeur.Value = (int)boutonChamp.Width;
+                                UpDownBoutonHauteur.Value = (int)boutonChamp.Height;
                                 break;
 
                             case "MenuItemTitre":

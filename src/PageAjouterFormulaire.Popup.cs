@@ -22,22 +22,22 @@ namespace JaltaVan
                     // Every payment checkbox is cleared first. Only cards whose radio button is
                     // still visible are checked again, so the checkboxes and _listCheckBox always
                     // match the visible buttons in spBoutonsCartes.
-                    foreach (var z in grdMoyensPaiement.Children.OfType<CheckBox>())
+                    foreach (var caseCarte in grdMoyensPaiement.Children.OfType<CheckBox>())
                     {
-                        z.IsChecked = false;
+                        caseCarte.IsChecked = false;
                     }
-                    foreach (var u in spBoutonsCartes.Children.OfType<RadioButton>())
+                    foreach (var boutonCarte in spBoutonsCartes.Children.OfType<RadioButton>())
                     {
-                        if (u.Visibility==Visibility.Visible)
+                        if (boutonCarte.Visibility==Visibility.Visible)
                         {
                             // The checkbox name is "CheckBoxCarte" plus the radio button's name
                             // from index 16 onward. For example, a 16-character prefix followed by
                             // "X" gives "CheckBoxCarteX". A name shorter than 16 characters makes
                             // Substring throw. If no element has the built name, FindName returns
                             // null and the next line throws.
-                            CheckBox t = (CheckBox)grdMoyensPaiement.FindName(@"CheckBoxCarte"+u.Name.Substring(16));
-                            t.IsChecked = true;
-                            _listCheckBox.Add(t);
+                            CheckBox caseCorrespondante = (CheckBox)grdMoyensPaiement.FindName(@"CheckBoxCarte"+boutonCarte.Name.Substring(16));
+                            caseCorrespondante.IsChecked = true;
+                            _listCheckBox.Add(caseCorrespondante);
                         }
                     } 
                 } 

@@ -454,10 +454,10 @@ namespace JaltaVan
                             st.Width = 200;
                             st.VerticalAlignment = VerticalAlignment.Center;
 
-                            TextBlock tb1 = new TextBlock();
-                            tb1.Text = TextBoxNombreUnite.Text;
-                            tb1.Padding = new Thickness(10, 0, 10, 0);
-                            tb1.VerticalAlignment = VerticalAlignment.Center;
+                            TextBlock unite = new TextBlock();
+                            unite.Text = TextBoxNombreUnite.Text;
+                            unite.Padding = new Thickness(10, 0, 10, 0);
+                            unite.VerticalAlignment = VerticalAlignment.Center;
 
                             nud = new ControlNumericUpDown();
                             nud.Max = UpDownNombreMaximum.Value;
@@ -487,12 +487,12 @@ namespace JaltaVan
                             st.SetBinding(TextBlock.ForegroundProperty, bdCouleurTexte);
                             st.SetBinding(TextBlock.FontFamilyProperty, bdFamilleTexte);
                             st.SetBinding(TextBlock.FontSizeProperty, bdTailleTexte);
-                            tb1.SetBinding(TextBlock.ForegroundProperty, bdCouleurTexte);
-                            tb1.SetBinding(TextBlock.FontFamilyProperty, bdFamilleTexte);
-                            tb1.SetBinding(TextBlock.FontSizeProperty, bdTailleTexte);
+                            unite.SetBinding(TextBlock.ForegroundProperty, bdCouleurTexte);
+                            unite.SetBinding(TextBlock.FontFamilyProperty, bdFamilleTexte);
+                            unite.SetBinding(TextBlock.FontSizeProperty, bdTailleTexte);
 
                             stackPanel.Children.Add(nud);
-                            stackPanel.Children.Add(tb1);
+                            stackPanel.Children.Add(unite);
                             break;
                         }
                     case "MenuItemDate":
