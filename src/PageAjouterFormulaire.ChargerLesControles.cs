@@ -404,16 +404,16 @@ namespace JaltaVan
                         // Splitting on the characters of Environment.NewLine breaks at every '\r'
                         // and every '\n' on its own, so "a\r\nb" gives "a", "" and "b". The empty
                         // pieces are dropped by the check below. A null Liste throws here.
-                        string[] t = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
+                        string[] lignes = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
                         // c.Liste is rewritten in the configuration object itself. Each kept line
                         // is trimmed and followed by Environment.NewLine, so " a \r\n\r\nb"
                         // becomes "a\r\nb\r\n".
                         c.Liste = "";
-                        for (int i = 0; i < t.Length; i++)
+                        for (int i = 0; i < lignes.Length; i++)
                         {
-                            if (t[i].Trim().Length > 0)
+                            if (lignes[i].Trim().Length > 0)
                             {
-                                c.Liste = c.Liste + t[i].Trim() + Environment.NewLine;
+                                c.Liste = c.Liste + lignes[i].Trim() + Environment.NewLine;
                             }
                         }
                         // The label's Tag carries the required flag, the width and the cleaned
@@ -453,13 +453,13 @@ namespace JaltaVan
                     case Type_Controle.Option:
                         label = new TextBlock();
                         label.Text = c.Nom;
-                        t = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
+                        lignes = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
                         c.Liste = "";
-                        for (int i = 0; i < t.Length; i++)
+                        for (int i = 0; i < lignes.Length; i++)
                         {
-                            if (t[i].Trim().Length > 0)
+                            if (lignes[i].Trim().Length > 0)
                             {
-                                c.Liste = c.Liste + t[i].Trim() + Environment.NewLine;
+                                c.Liste = c.Liste + lignes[i].Trim() + Environment.NewLine;
                             }
                         }
                         label.Tag = new { c.Obligatoire, c.Taille, c.Liste };
@@ -487,13 +487,13 @@ namespace JaltaVan
                         wrapPanel.Orientation = Orientation.Vertical;
                         wrapPanel.Children.Add(wrapPanel1);
 
-                        t = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
+                        lignes = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
                         string groupName = "Groupe" + DateTime.Now.Millisecond;
-                        for (int i = 0; i < t.Length; i++)
+                        for (int i = 0; i < lignes.Length; i++)
                         {
-                            if (t[i].Trim().Length > 0)
+                            if (lignes[i].Trim().Length > 0)
                             {
-                                RadioButton rb = new RadioButton() { Style = Resources["radioButtonOnOff"] as Style, Content = t[i].Trim(), GroupName = groupName };
+                                RadioButton rb = new RadioButton() { Style = Resources["radioButtonOnOff"] as Style, Content = lignes[i].Trim(), GroupName = groupName };
                                 rb.SetBinding(TextBlock.ForegroundProperty, foreground);
                                 rb.SetBinding(TextBlock.FontFamilyProperty, fontFamily);
                                 rb.SetBinding(TextBlock.FontSizeProperty, taille);
@@ -509,13 +509,13 @@ namespace JaltaVan
                     case Type_Controle.Cocher:
                         label = new TextBlock();
                         label.Text = c.Nom;
-                        t = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
+                        lignes = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
                         c.Liste = "";
-                        for (int i = 0; i < t.Length; i++)
+                        for (int i = 0; i < lignes.Length; i++)
                         {
-                            if (t[i].Trim().Length > 0)
+                            if (lignes[i].Trim().Length > 0)
                             {
-                                c.Liste = c.Liste + t[i].Trim() + Environment.NewLine;
+                                c.Liste = c.Liste + lignes[i].Trim() + Environment.NewLine;
                             }
                         }
                         label.Tag = new { c.Obligatoire, c.Taille, c.Liste };
@@ -543,12 +543,12 @@ namespace JaltaVan
                         wrapPanel3.Orientation = Orientation.Vertical;
                         wrapPanel3.Children.Add(wrapPanel2);
 
-                        t = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
-                        for (int i = 0; i < t.Length; i++)
+                        lignes = c.Liste.Trim().Split(Environment.NewLine.ToCharArray());
+                        for (int i = 0; i < lignes.Length; i++)
                         {
-                            if (t[i].Trim().Length > 0)
+                            if (lignes[i].Trim().Length > 0)
                             {
-                                CheckBox cb = new CheckBox() { Style = Resources["checkboxOnOff"] as Style, Content = t[i].Trim() };
+                                CheckBox cb = new CheckBox() { Style = Resources["checkboxOnOff"] as Style, Content = lignes[i].Trim() };
                                 cb.SetBinding(TextBlock.ForegroundProperty, foreground);
                                 cb.SetBinding(TextBlock.FontFamilyProperty, fontFamily);
                                 cb.SetBinding(TextBlock.FontSizeProperty, taille);
@@ -590,17 +590,17 @@ namespace JaltaVan
                         fullWidth = true;
                         break;
                     case Type_Controle.Bouton:
-                        Label label1 = new Label();
-                        label1.HorizontalAlignment = HorizontalAlignment.Center;
-                        label1.FontWeight = FontWeights.Bold;
-                        label1.Foreground = Brushes.DarkTurquoise;
+                        Label labelBouton = new Label();
+                        labelBouton.HorizontalAlignment = HorizontalAlignment.Center;
+                        labelBouton.FontWeight = FontWeights.Bold;
+                        labelBouton.Foreground = Brushes.DarkTurquoise;
                         Style myButtonStyle2 = Resources["Style5"] as Style;
-                        label1.Style = myButtonStyle2;
-                        label1.Content = c.Nom;
+                        labelBouton.Style = myButtonStyle2;
+                        labelBouton.Content = c.Nom;
                         button = new Button();
                         button.HorizontalAlignment = HorizontalAlignment.Center;
                         button.VerticalAlignment = VerticalAlignment.Top;
-                        button.Content = label1;
+                        button.Content = labelBouton;
                         if(c.Taille > 0)
                         {
                             button.Width = c.Taille;
@@ -675,7 +675,7 @@ namespace JaltaVan
                 // below.
                 Grid.SetColumn(lbi, _col);
                 Grid.SetRow(lbi, _row);
-                MenuItem parent;
+                MenuItem menuItem;
                 // Indices 0, 8 and 18 depend on the order of items in the champsFormulaire menu
                 // resource. They are disabled once a title, a card or a button is loaded.
                 ContextMenu contextMenu = FindResource("champsFormulaire") as ContextMenu;
@@ -683,20 +683,20 @@ namespace JaltaVan
                 {
                     // A title always goes to row 0, whatever _row holds.
                     Grid.SetRow(lbi, 0);
-                    parent = contextMenu.Items[0] as MenuItem;
-                    parent.IsEnabled = false;
+                    menuItem = contextMenu.Items[0] as MenuItem;
+                    menuItem.IsEnabled = false;
 
                 }
                 else if (sp.Tag.ToString() == "MenuItemCarte")
                 {
-                    parent = contextMenu.Items[8] as MenuItem;
-                    parent.IsEnabled = false;
+                    menuItem = contextMenu.Items[8] as MenuItem;
+                    menuItem.IsEnabled = false;
 
                 }
                 else if (sp.Tag.ToString() == "MenuItemBouton")
                 {
-                    parent = contextMenu.Items[18] as MenuItem;
-                    parent.IsEnabled = false;
+                    menuItem = contextMenu.Items[18] as MenuItem;
+                    menuItem.IsEnabled = false;
 
                 }
                 if (fullWidth || sp.Tag.ToString() == "MenuItemPresentation" || sp.Tag.ToString() == "MenuItemCarte") _col = 0;
