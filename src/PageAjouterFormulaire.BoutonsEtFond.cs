@@ -318,8 +318,7 @@ namespace JaltaVan
                 Dlg.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString();
             }
 
-            bool? ret = Dlg.ShowDialog();
-            if (ret == true)
+            if (Dlg.ShowDialog() == true)
             {
                 if (File.Exists(Dlg.FileName))
                 {

@@ -594,8 +594,7 @@ namespace JaltaVan
                         labelBouton.HorizontalAlignment = HorizontalAlignment.Center;
                         labelBouton.FontWeight = FontWeights.Bold;
                         labelBouton.Foreground = Brushes.DarkTurquoise;
-                        Style myButtonStyle2 = Resources["Style5"] as Style;
-                        labelBouton.Style = myButtonStyle2;
+                        labelBouton.Style = Resources["Style5"] as Style;
                         labelBouton.Content = c.Nom;
                         button = new Button();
                         button.HorizontalAlignment = HorizontalAlignment.Center;
@@ -607,8 +606,7 @@ namespace JaltaVan
                         }
                         button.Height = c.Hauteur;
                         button.Padding = new Thickness(10, 0, 10, 0);
-                        Style myButtonStyle = Resources["FlatButtonStyle"] as Style;
-                        button.Style = myButtonStyle;
+                        button.Style = Resources["FlatButtonStyle"] as Style;
                         // Any Bouton control in the form collapses boutonPayer.
                         this.boutonPayer.Visibility = Visibility.Collapsed;
                         fullWidth = true;

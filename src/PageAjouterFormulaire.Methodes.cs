@@ -481,7 +481,7 @@ namespace JaltaVan
                 // image file. Errors during the delete are ignored.
                 image_arriere_plan = "";
 
-                borderChamps.Background = (Brush)CouleurFond.Background;
+                borderChamps.Background = CouleurFond.Background;
                 FondTransparentNon.IsChecked = true;
             };
 

@@ -283,10 +283,8 @@ namespace JaltaVan
             CheckBoxConsentement.IsChecked = false;
             // The start bound is fixed and the end bound is "now", recomputed at each opening, so
             // the end date moves forward while the page stays open.
-            var laDateMin = new DateTime(1977, 3, 11);
-            var laDateMax = DateTime.Now;
-            DatePickerMinimum.DisplayDateStart = laDateMin;
-            DatePickerMaximum.DisplayDateEnd = laDateMax;
+            DatePickerMinimum.DisplayDateStart = new DateTime(1977, 3, 11);
+            DatePickerMaximum.DisplayDateEnd = DateTime.Now;
             TextBoxTexteNom.Text = "";
             TextBoxNumeriqueNom.Text = "";
             TextBoxZoneTexteNom.Text = "";

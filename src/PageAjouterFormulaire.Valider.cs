@@ -732,8 +732,7 @@ namespace JaltaVan
                             label.HorizontalAlignment = HorizontalAlignment.Center;
                             label.FontWeight = FontWeights.Bold;
                             label.Foreground = Brushes.DarkTurquoise;
-                            Style st1 = this.Resources["Style2"] as Style;
-                            label.Style = st1;
+                            label.Style = this.Resources["Style2"] as Style;
                             label.Content = this.TextBoutonBoxNom.Text;
 
                             bt = new Button();
@@ -749,8 +748,7 @@ namespace JaltaVan
 
                             bt.Height = UpDownBoutonHauteur.Value;
                             bt.Padding = new Thickness(10, 0, 10, 0);
-                            Style st2 = this.Resources["FlatButtonStyle"] as Style;
-                            bt.Style = st2;
+                            bt.Style = this.Resources["FlatButtonStyle"] as Style;
                             // A custom button replaces the built-in pay button in the preview and
                             // always takes a full-width row.
                             boutonPayer.Visibility = Visibility.Hidden;

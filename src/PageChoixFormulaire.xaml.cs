@@ -44,8 +44,7 @@ namespace JaltaVan
                 _categorie = categorie;
                 _numeroPage = numeroPage;
 
-                Object obLangue = Application.Current.Properties["Langue"];
-                string langue = obLangue.ToString();
+                string langue = Application.Current.Properties["Langue"].ToString();
 
                 ArabicCheckBox.IsChecked = (langue == "ar" ? true : false);
                 if (langue == "ar")

@@ -286,7 +286,7 @@ namespace JaltaVan
             int numero_option = 0;
             Config.Formulaire formulaireConfig = config.Configuration.Formulaires[id_formulaire - 1];
             // réinitialiser le formulaire à zéro
-            if ((StackPanel)borderCreditCard.Parent != formulaire)
+            if (borderCreditCard.Parent != formulaire)
             {
                 ((StackPanel)borderCreditCard.Parent).Children.Remove(borderCreditCard);
                 this.formulaire.Children.Add(borderCreditCard);
@@ -557,7 +557,7 @@ namespace JaltaVan
                         break;
                     case Type_Controle.Carte:
                         // on place la carte de crédit emprunté dans le formulaire
-                        if ((StackPanel)borderCreditCard.Parent == formulaire)
+                        if (borderCreditCard.Parent == formulaire)
                         {
                             // on prépare le customControle CreditCard
                             // On stocke si le control est obligatoire dans le tag
@@ -739,8 +739,7 @@ namespace JaltaVan
                                 TextBlockCartePrix.Visibility = Visibility.Visible;
                             }
                             LabelPayer.Content = controle.CarteBouton;
-                            string Texte = controle.CarteMentionsLegales;
-                            TextBlockBorderCreditCardMentions.Text = Texte;
+                            TextBlockBorderCreditCardMentions.Text = controle.CarteMentionsLegales;
                             pointer = ChercheExpression(TextBlockBorderCreditCardMentions.ContentStart, "{company}");
                             if (pointer != null)
                             {
@@ -966,8 +965,7 @@ namespace JaltaVan
                             if (options1[i].Trim().Length > 0)
                             {
                                 RadioButton radioButton = new RadioButton();
-                                Style s = (Style)this.Resources["radioButtonOnOff"];
-                                radioButton.Style = s;
+                                radioButton.Style = (Style)this.Resources["radioButtonOnOff"];
                                 radioButton.Content = options1[i].Trim();
                                 radioButton.GroupName = "Groupe" + numero_option;
                                 // i counts raw split pieces, blanks included, so the numbers in
@@ -1019,8 +1017,7 @@ namespace JaltaVan
                             if (options2[i].Trim().Length > 0)
                             {
                                 checkBox = new CheckBox();
-                                Style s1 = (Style)this.Resources["checkboxOnOff"];
-                                checkBox.Style = s1;
+                                checkBox.Style = (Style)this.Resources["checkboxOnOff"];
                                 checkBox.Content = options2[i].Trim();
                                 checkBox.Name = "Groupe" + numero_option + i;
                                 checkBox.Margin = new Thickness(0, 3, 0, 3);
@@ -1063,8 +1060,7 @@ namespace JaltaVan
                         labelBoutonControle.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
                         labelBoutonControle.FontWeight = FontWeights.Bold;
                         labelBoutonControle.Foreground = System.Windows.Media.Brushes.DarkTurquoise;
-                        Style aStyle = this.Resources["Style5"] as Style;
-                        labelBoutonControle.Style = aStyle;
+                        labelBoutonControle.Style = this.Resources["Style5"] as Style;
                         labelBoutonControle.Content = controle.Nom;
 
                         Bouton = new Button();
@@ -1074,8 +1070,7 @@ namespace JaltaVan
                         if (controle.Taille > 0) Bouton.Width = controle.Taille;
                         Bouton.Height = controle.Hauteur;
                         Bouton.Padding = new Thickness(10, 0, 10, 0);
-                        Style aStyle1 = this.Resources["FlatButtonStyle"] as Style;
-                        Bouton.Style = aStyle1;
+                        Bouton.Style = this.Resources["FlatButtonStyle"] as Style;
                         // On n'affiche pas le bouton payer de la carte de crédit
                         boutonPayer.Visibility = Visibility.Collapsed;
                         Bouton.Click += (s, e) =>
@@ -1152,8 +1147,7 @@ namespace JaltaVan
                             checkBox.Foreground = _couleur_texte;
                             checkBox.FontFamily = _fonte_texte;
                             checkBox.Content = textBlock;
-                            Style s = this.Resources["checkboxOnOff"] as Style;
-                            checkBox.Style = s;
+                            checkBox.Style = this.Resources["checkboxOnOff"] as Style;
                             sp.Children.Add(checkBox);
                         }
                         else
