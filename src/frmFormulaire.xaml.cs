@@ -1083,9 +1083,9 @@ namespace JaltaVan
                         sp.Tag = "MenuItemBouton";
                         break;
                     case Type_Controle.Consentement:
-                        string chainePrecedente = controle.Texte.Trim();
+                        string texteControle = controle.Texte.Trim();
                         textBlock = new TextBlock();
-                        textBlock.Text = chainePrecedente;
+                        textBlock.Text = texteControle;
                         // Same placeholder-to-link replacement as in the card's legal text.
                         pointer = ChercheExpression(textBlock.ContentStart, "{company}");
                         if (pointer != null)
@@ -1156,9 +1156,9 @@ namespace JaltaVan
                         sp.Tag = "MenuItemConsentement";
                         break;
                     case Type_Controle.Informations:
-                        chainePrecedente = controle.Texte.Trim();
+                        texteControle = controle.Texte.Trim();
                         textBlock = new TextBlock();
-                        textBlock.Text = chainePrecedente;
+                        textBlock.Text = texteControle;
                         // Same placeholder-to-link replacement as in the card's legal text.
                         pointer = ChercheExpression(textBlock.ContentStart, "{company}");
                         if (pointer != null)
@@ -1745,11 +1745,11 @@ namespace JaltaVan
                 for (int i = 0; i < donnees.Count; i++)
                 {
                     string value = donnees[i];
-                    int i1 = 0;
+                    int position = 0;
                     StringBuilder stringBuilder = new StringBuilder();
                     // An empty answer never enters this loop and is stored as an empty string, not
                     // as an encrypted block.
-                    while (i1 < value.Length)
+                    while (position < value.Length)
                     {
                         // Each answer is cut into pieces of at most 50 characters because RSA with
                         // OAEP padding (the true passed in Encrypt) accepts only a short message.
@@ -1757,15 +1757,15 @@ namespace JaltaVan
                         // bytes. So 50 characters fits when each character takes one byte in the
                         // code page. A 120-character answer becomes pieces of 50, 50 and 20
                         // characters, each encrypted on its own.
-                        var length = (value.Length - i1) >= 50 ? 50 : (value.Length - i1);
-                        var subString = value.Substring(i1, length);
-                        i1 += 50;
-                        var value1 = Encrypt(subString, deserializedAllDataLocal.RSAParameters);
+                        var length = (value.Length - position) >= 50 ? 50 : (value.Length - position);
+                        var subString = value.Substring(position, length);
+                        position += 50;
+                        var blocChiffre = Encrypt(subString, deserializedAllDataLocal.RSAParameters);
                         // Every encrypted piece is written as Base64 followed by a tab, so a
                         // stored answer is a tab-terminated list of blocks. With a 1024-bit key
                         // each block is 128 bytes, which is 172 Base64 characters; with the
                         // 2048-bit keys created now, 256 bytes and 344 characters.
-                        stringBuilder.Append(Convert.ToBase64String(value1) + "\t");
+                        stringBuilder.Append(Convert.ToBase64String(blocChiffre) + "\t");
                     }
                     // The answer is replaced in place, so donnees keeps the same order and the
                     // same count after encryption.
@@ -1781,21 +1781,21 @@ namespace JaltaVan
                 else if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower() == "ar") loc = "AR";
                 else if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower() == "es") loc = "ES";
 
-                string doss = Path.Combine(_JaltaVan, "data.mdb");
-                string doss2 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data" + loc + ".mdb");
+                string fichierBase = Path.Combine(_JaltaVan, "data.mdb");
+                string fichierModele = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data" + loc + ".mdb");
                 // The database is created on the first save by copying the template that sits next
                 // to the executable for the current UI language: dataFR.mdb, dataAR.mdb,
                 // dataES.mdb, otherwise dataEN.mdb. Once data.mdb exists it is reused, whatever
                 // the language.
-                if (!File.Exists(doss))
+                if (!File.Exists(fichierBase))
                 {
-                    File.Copy(doss2, doss);
+                    File.Copy(fichierModele, fichierBase);
                 }
                 // donnees follows the order of the StackPanels in gridChamps, which is the order
                 // of the configured Controles, so the saved row depends on that order. On failure
                 // the window stays open with its entries so the save can be tried again. Only a
                 // successful save shows the thank-you box and closes the window.
-                if (!Tools.SauverBDD(doss, _formulaire, donnees.ToArray()))
+                if (!Tools.SauverBDD(fichierBase, _formulaire, donnees.ToArray()))
                 {
                     SystemSounds.Asterisk.Play();
                     MsgBox msgBoxErreurEnregistrement = new MsgBox();
