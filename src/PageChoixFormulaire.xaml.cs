@@ -61,9 +61,9 @@ namespace JaltaVan
                 LabelSondage.Content = Messages.SONDAGE;
                 LabelAchat.Content = Messages.ACHAT;
 
-                int ty = (_listbox.SelectedItem as Article).Formulaire;
+                int numeroFormulaire = (_listbox.SelectedItem as Article).Formulaire;
 
-                switch (ty)
+                switch (numeroFormulaire)
                 {
                     case 1:
                         btnReservation.BorderBrush = Brushes.Black;
@@ -83,10 +83,10 @@ namespace JaltaVan
                         break;
                 }
 
-                TabItem ti0 = _tab.Items[1] as TabItem;
-                Frame f0 = ti0.Content as Frame;
-                PageConfCategories p0 = f0.Content as PageConfCategories;
-                Grid grid = p0.Content as Grid;
+                TabItem ongletCategories = _tab.Items[1] as TabItem;
+                Frame frameCategories = ongletCategories.Content as Frame;
+                PageConfCategories pageCategories = frameCategories.Content as PageConfCategories;
+                Grid grid = pageCategories.Content as Grid;
 
                 foreach (UIElement uie in grid.Children)
                 {
@@ -245,10 +245,10 @@ namespace JaltaVan
 
         private void RendreActif()
         {
-            TabItem ti0 = _tab.Items[1] as TabItem;
-            Frame f0 = ti0.Content as Frame;
-            PageConfCategories p0 = f0.Content as PageConfCategories;
-            Grid grid = p0.Content as Grid;
+            TabItem ongletCategories = _tab.Items[1] as TabItem;
+            Frame frameCategories = ongletCategories.Content as Frame;
+            PageConfCategories pageCategories = frameCategories.Content as PageConfCategories;
+            Grid grid = pageCategories.Content as Grid;
 
             foreach (UIElement uie in grid.Children)
             {
@@ -281,16 +281,16 @@ namespace JaltaVan
                 msgBox.MESSAGE = Messages.RGPD_VOULEZ_VOUS_CREER;
                 if (msgBox.ShowDialog() == false)
                 {
-                    bool y = false;
+                    bool cleInseree = false;
 
-                    while (!y)
+                    while (!cleInseree)
                     {
                         // https://docs.microsoft.com/fr-fr/dotnet/api/system.io.drivetype
                         IEnumerable<DriveInfo> cleEnMemoire = DriveInfo.GetDrives().Where(drive => drive.IsReady && drive.DriveType == DriveType.Removable);
 
                         if (cleEnMemoire.Count() > 0)
                         {
-                            y = true;
+                            cleInseree = true;
 
                             string drive = "";
                             string nom = "";
@@ -371,7 +371,7 @@ namespace JaltaVan
                         }
 
                         // Cas ou la clé n'a pas été trouvée
-                        if (!y)
+                        if (!cleInseree)
                         {
                             SystemSounds.Hand.Play();
                             msgBox = new MsgBox();
@@ -387,7 +387,7 @@ namespace JaltaVan
                     }
 
                     // Clé non valide
-                    if (y && !fini)
+                    if (cleInseree && !fini)
                     {
                         SystemSounds.Asterisk.Play();
                         msgBox = new MsgBox();
@@ -451,13 +451,13 @@ namespace JaltaVan
                                 if (msgBox.ShowDialog() == true)
                                 {
                                     // Le regex du mot de passe
-                                    string test = "((?=.*\\d)(?=.*[a-z])(?=.*[A-Z])(?=.*[\\W]).{8,})";
+                                    string regexSesame = "((?=.*\\d)(?=.*[a-z])(?=.*[A-Z])(?=.*[\\W]).{8,})";
                                     string date = string.Format("{0:d}", DateTime.Now);
 
                                     string nom = msgBox.SAISIE1;
                                     string mdpMsgBox = msgBox.SAISIE3;
 
-                                    if (Regex.IsMatch(mdpMsgBox, test) && nom.Trim() != string.Empty)
+                                    if (Regex.IsMatch(mdpMsgBox, regexSesame) && nom.Trim() != string.Empty)
                                     {
                                         SystemSounds.Asterisk.Play();
                                         msgBox = new MsgBox();
