@@ -106,31 +106,31 @@ namespace JaltaVan
 				Color lecteur_couleur = (Color)ColorConverter.ConvertFromString(config.Configuration.Article.lecteur_couleur);
 				Color lecteur_temps_couleur = (Color)ColorConverter.ConvertFromString(config.Configuration.Article.lecteur_temps_couleur);
 
-				ImageSource imagebtnativeplay = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[4].Chemin);
-				ImageSource imagebtnativepause = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[5].Chemin);
+				ImageSource imagebtnaudio = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[4].Chemin);
+				ImageSource imagebtnvideo = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[5].Chemin);
 				ImageSource imagebtnzoom = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[6].Chemin);
-				ImageSource imagebtnwebcam = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[7].Chemin);
-				ImageSource imagebtnmessage = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[8].Chemin);
+				ImageSource imagebtnzoomout = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[7].Chemin);
+				ImageSource imagebtnfermer = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[8].Chemin);
 				ImageSource imagebtnplay = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[9].Chemin);
 				ImageSource imagebtnpause = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[10].Chemin);
 				ImageSource imagebtnstop = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[11].Chemin);
 				ImageSource imagebtnfull = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[12].Chemin);
 
-				ImageBrush imagenativeplaybrush = new ImageBrush(imagebtnativeplay);
-				ImageBrush imagenativepausebrush = new ImageBrush(imagebtnativepause);
+				ImageBrush imageaudiobrush = new ImageBrush(imagebtnaudio);
+				ImageBrush imagevideobrush = new ImageBrush(imagebtnvideo);
 				ImageBrush imagezoombrush = new ImageBrush(imagebtnzoom);
-				ImageBrush imagewebcambrush = new ImageBrush(imagebtnwebcam);
-				ImageBrush imagemessagebrush = new ImageBrush(imagebtnmessage);
+				ImageBrush imagezoomoutbrush = new ImageBrush(imagebtnzoomout);
+				ImageBrush imagefermerbrush = new ImageBrush(imagebtnfermer);
 				ImageBrush imageplaybrush = new ImageBrush(imagebtnplay);
 				ImageBrush imagepausebrush = new ImageBrush(imagebtnpause);
 				ImageBrush imagestopbrush = new ImageBrush(imagebtnstop);
 				ImageBrush imagefullbrush = new ImageBrush(imagebtnfull);
 
-				SolidColorBrush couleurbtnnativeplay = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[4].Couleur));
-				SolidColorBrush couleurbtnnativepause = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[5].Couleur));
+				SolidColorBrush couleurbtnaudio = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[4].Couleur));
+				SolidColorBrush couleurbtnvideo = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[5].Couleur));
 				SolidColorBrush couleurbtnzoom = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[6].Couleur));
-				SolidColorBrush couleurbtnwebcam = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[7].Couleur));
-				SolidColorBrush couleurbtnmessage = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[8].Couleur));
+				SolidColorBrush couleurbtnzoomout = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[7].Couleur));
+				SolidColorBrush couleurbtnfermer = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[8].Couleur));
 				SolidColorBrush couleurbtnplay = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[9].Couleur));
 				SolidColorBrush couleurbtnpause = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[10].Couleur));
 				SolidColorBrush couleurbtnstop = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[11].Couleur));
@@ -163,23 +163,23 @@ namespace JaltaVan
 				// Montage du fond audio
 				if (cheminFichierAudio.Trim().Length == 0)
 					btnAudio.Visibility = Visibility.Collapsed;
-				else if (couleurbtnnativeplay.Color == Colors.Transparent)
-					this.btnAudioImage.Source = imagebtnativeplay;
+				else if (couleurbtnaudio.Color == Colors.Transparent)
+					this.btnAudioImage.Source = imagebtnaudio;
 				else
 				{
-					this.btnAudio.Background = couleurbtnnativeplay;
-					this.btnAudio.OpacityMask = imagenativeplaybrush;
+					this.btnAudio.Background = couleurbtnaudio;
+					this.btnAudio.OpacityMask = imageaudiobrush;
 				}
 
 				// Montage du fond video
 				if (cheminFichierVideo.Trim().Length == 0)
 					btnVideo.Visibility = Visibility.Collapsed;
-				else if (couleurbtnnativepause.Color == Colors.Transparent)
-					this.btnVideoImage.Source = imagebtnativepause;
+				else if (couleurbtnvideo.Color == Colors.Transparent)
+					this.btnVideoImage.Source = imagebtnvideo;
 				else
 				{
-					this.btnVideo.Background = couleurbtnnativepause;
-					this.btnVideo.OpacityMask = imagenativepausebrush;
+					this.btnVideo.Background = couleurbtnvideo;
+					this.btnVideo.OpacityMask = imagevideobrush;
 				}
 
 				// Montage du fond zoom
