@@ -106,15 +106,15 @@ namespace JaltaVan
 				Color lecteur_couleur = (Color)ColorConverter.ConvertFromString(config.Configuration.Article.lecteur_couleur);
 				Color lecteur_temps_couleur = (Color)ColorConverter.ConvertFromString(config.Configuration.Article.lecteur_temps_couleur);
 
-				ImageSource imagebtnaudio = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[4].Chemin);
-				ImageSource imagebtnvideo = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[5].Chemin);
-				ImageSource imagebtnzoom = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[6].Chemin);
-				ImageSource imagebtnzoomout = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[7].Chemin);
-				ImageSource imagebtnfermer = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[8].Chemin);
-				ImageSource imagebtnplay = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[9].Chemin);
-				ImageSource imagebtnpause = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[10].Chemin);
-				ImageSource imagebtnstop = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[11].Chemin);
-				ImageSource imagebtnfull = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[12].Chemin);
+				ImageSource imagebtnaudio = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.audio].Chemin);
+				ImageSource imagebtnvideo = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.video].Chemin);
+				ImageSource imagebtnzoom = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.zoom_in].Chemin);
+				ImageSource imagebtnzoomout = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.zoom_out].Chemin);
+				ImageSource imagebtnfermer = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.close].Chemin);
+				ImageSource imagebtnplay = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.play].Chemin);
+				ImageSource imagebtnpause = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.pause].Chemin);
+				ImageSource imagebtnstop = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.stop].Chemin);
+				ImageSource imagebtnfull = (ImageSource)new ImageSourceConverter().ConvertFromString(config.Configuration.Icones[(int)Mesicones.full].Chemin);
 
 				ImageBrush imageaudiobrush = new ImageBrush(imagebtnaudio);
 				ImageBrush imagevideobrush = new ImageBrush(imagebtnvideo);
@@ -126,15 +126,15 @@ namespace JaltaVan
 				ImageBrush imagestopbrush = new ImageBrush(imagebtnstop);
 				ImageBrush imagefullbrush = new ImageBrush(imagebtnfull);
 
-				SolidColorBrush couleurbtnaudio = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[4].Couleur));
-				SolidColorBrush couleurbtnvideo = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[5].Couleur));
-				SolidColorBrush couleurbtnzoom = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[6].Couleur));
-				SolidColorBrush couleurbtnzoomout = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[7].Couleur));
-				SolidColorBrush couleurbtnfermer = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[8].Couleur));
-				SolidColorBrush couleurbtnplay = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[9].Couleur));
-				SolidColorBrush couleurbtnpause = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[10].Couleur));
-				SolidColorBrush couleurbtnstop = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[11].Couleur));
-				SolidColorBrush couleurbtnfull = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[12].Couleur));
+				SolidColorBrush couleurbtnaudio = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.audio].Couleur));
+				SolidColorBrush couleurbtnvideo = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.video].Couleur));
+				SolidColorBrush couleurbtnzoom = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.zoom_in].Couleur));
+				SolidColorBrush couleurbtnzoomout = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.zoom_out].Couleur));
+				SolidColorBrush couleurbtnfermer = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.close].Couleur));
+				SolidColorBrush couleurbtnplay = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.play].Couleur));
+				SolidColorBrush couleurbtnpause = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.pause].Couleur));
+				SolidColorBrush couleurbtnstop = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.stop].Couleur));
+				SolidColorBrush couleurbtnfull = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.full].Couleur));
 
 				// Gestion des formulaires
 				if (!numeroFormulaire.HasValue)
