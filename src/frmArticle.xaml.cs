@@ -79,12 +79,12 @@ namespace JaltaVan
 				_JaltaVan = config.Configuration.CheminCategories;
 
 				// Images des boutons de volet
-				String imgFermer = config.Configuration.Article.bouton_fermer_image;
+				String cheminImageFermer = config.Configuration.Article.bouton_fermer_image;
 				// A path starting with a backslash is taken from the application's Images\Boutons
 				// folder. For example, \x.png becomes BaseDirectory\Images\Boutons\x.png. A
 				// missing file leaves the button without an image.
-				if (imgFermer.StartsWith("\\")) imgFermer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Images\\Boutons" + imgFermer);
-				if (File.Exists(imgFermer)) this.imgFermer.Source = new BitmapImage(new Uri(imgFermer));
+				if (cheminImageFermer.StartsWith("\\")) cheminImageFermer = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Images\\Boutons" + cheminImageFermer);
+				if (File.Exists(cheminImageFermer)) this.imgFermer.Source = new BitmapImage(new Uri(cheminImageFermer));
 				btnFermer.Style = FindResource(ToolBar.ButtonStyleKey) as Style;
 				btnZoom.Style = FindResource(ToolBar.ButtonStyleKey) as Style;
 				btnAudio.Style = FindResource(ToolBar.ButtonStyleKey) as Style;
@@ -504,15 +504,14 @@ namespace JaltaVan
 					// landed elsewhere on screen.
 					if (_posX < 0 || _posX > this.Width || _posY < 0 || _posY > this.Height)
 					{
-						// savX holds Top and savY holds Left. The window is shifted 5 px down and
-						// right, then put back after 150 ms.
-						double savX = this.Top;
-						double savY = this.Left;
-						this.Top = savX + 5;
-						this.Left = savY + 5;
+						// The window is shifted 5 px down and right, then put back after 150 ms.
+						double savHaut = this.Top;
+						double savGauche = this.Left;
+						this.Top = savHaut + 5;
+						this.Left = savGauche + 5;
 						System.Threading.Thread.Sleep(150);
-						this.Top = savX;
-						this.Left = savY;
+						this.Top = savHaut;
+						this.Left = savGauche;
 					}
 				}
 			}
