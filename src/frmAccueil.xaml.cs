@@ -155,8 +155,7 @@ namespace JaltaVan
                             {
                                 bitmap.CacheOption = BitmapCacheOption.OnLoad;
                             }
-                            Uri uri = new Uri(image);
-                            bitmap.UriSource = uri;
+                            bitmap.UriSource = new Uri(image);
                             // The handler is attached only for the duration of EndInit. A decode
                             // failure during that call starts the dialog timer, which shows the
                             // low-memory message.
@@ -215,8 +214,7 @@ namespace JaltaVan
                     image = Path.Combine(_JaltaVan, image);
                     if (File.Exists(image))
                     {
-                        BitmapImage localImage = new BitmapImage(new Uri(image, UriKind.Absolute));
-                        tmp.Image = localImage;
+                        tmp.Image = new BitmapImage(new Uri(image, UriKind.Absolute));
                     }
                     else
                     {
@@ -229,9 +227,8 @@ namespace JaltaVan
                 // Only the first MainWindow found is refreshed.
                 foreach (var window in Application.Current.Windows.OfType<MainWindow>())
                 {
-                    var Favname = (MainWindow)window;
-                    Favname.AfficherPremierePage();
-                    Favname.RechargerMenu();
+                    window.AfficherPremierePage();
+                    window.RechargerMenu();
                     break;
                 }
 
@@ -469,8 +466,7 @@ namespace JaltaVan
                         button.Content = imgCategorie;
                         button.Width = imgCategorie.Width;
                         button.Height = imgCategorie.Height;
-                        Style newStyle = this.Resources["BouttonSansBordure"] as Style;
-                        button.Style = newStyle;
+                        button.Style = this.Resources["BouttonSansBordure"] as Style;
                         button.Tag = dossier;
                         button.Click += (object sender, RoutedEventArgs e) =>
                         {
@@ -544,8 +540,7 @@ namespace JaltaVan
                                 label.BorderThickness = cadreEpaisseurTitre;
                             }
                             label.Background = linearGradientBrush;
-                            Style newStyle2 = this.Resources["LabelArrondi"] as Style;
-                            label.Style = newStyle2;
+                            label.Style = this.Resources["LabelArrondi"] as Style;
                             TextBlock textBlock = new TextBlock();
                             textBlock.TextWrapping = TextWrapping.Wrap;
                             textBlock.TextAlignment = TextAlignment.Center;
@@ -665,7 +660,7 @@ namespace JaltaVan
                 {
                     if (i == index)
                     {
-                        Button bt = (((gridMain.Children[i] as StackPanel).Children[0] as Border).Child as Button) as Button;
+                        Button bt = ((gridMain.Children[i] as StackPanel).Children[0] as Border).Child as Button;
                         _dossier = bt.Tag.ToString();
                         bt.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this));
                         break;
