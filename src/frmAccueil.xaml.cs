@@ -130,16 +130,16 @@ namespace JaltaVan
                 MainWindow.pages.Clear();
                 IniFile ini = new IniFile(Path.Combine(_JaltaVan, _dossier + ".ini"));
                 var sections = ini.GetSection("Sous-catégories");
-                string[] s = new string[sections.Count];
-                sections.CopyTo(s, 0);
+                string[] cles = new string[sections.Count];
+                sections.CopyTo(cles, 0);
                 // Sub-category keys must be integers. A non-numeric key throws here and nothing is
                 // loaded. Sorting as numbers puts "10" after "9".
-                int[] sections2 = Array.ConvertAll(s, new Converter<string, int>(z => int.Parse(z)));
-                Array.Sort(sections2);
-                Array.Clear(s, 0, s.Length);
-                for (int i = 0; i < sections2.Length; i++)
+                int[] numeros = Array.ConvertAll(cles, new Converter<string, int>(z => int.Parse(z)));
+                Array.Sort(numeros);
+                Array.Clear(cles, 0, cles.Length);
+                for (int i = 0; i < numeros.Length; i++)
                 {
-                    string image = ini.GetValue("Sous-catégories", sections2[i].ToString());
+                    string image = ini.GetValue("Sous-catégories", numeros[i].ToString());
                     image = Path.Combine(_JaltaVan, image);
                     if (File.Exists(image))
                     {
@@ -176,7 +176,7 @@ namespace JaltaVan
                         MainWindow.pages.Add(new BitmapImage(new Uri(@"pack://application:,,,/Images/pixabay-tshirt-2428521_640.jpg")));
                     }
                 }
-                Array.Clear(sections2, 0, sections2.Length);
+                Array.Clear(numeros, 0, numeros.Length);
 
                 #endregion
                 #region Articles
@@ -275,33 +275,33 @@ namespace JaltaVan
         {
             #region Charger les paramètres
 
-            Color color1 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.cadre_image_couleur);
-            Color color2 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.cadre_titre_couleur);
-            Color color3 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.cadre_plan_couleur);
-            Color color41 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.titre_fond1);
-            Color color42 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.titre_fond2);
-            Color color5 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.arriere_plan_couleur);
-            Color color6 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.titre_couleur);
-            titreCouleur = new SolidColorBrush(color6);
+            Color couleurCadreImage = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.cadre_image_couleur);
+            Color couleurCadreTitre = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.cadre_titre_couleur);
+            Color couleurCadrePlan = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.cadre_plan_couleur);
+            Color couleurTitreFond1 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.titre_fond1);
+            Color couleurTitreFond2 = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.titre_fond2);
+            Color couleurArrierePlan = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.arriere_plan_couleur);
+            Color couleurTitre = (Color)ColorConverter.ConvertFromString(config.Configuration.Accueil.titre_couleur);
+            titreCouleur = new SolidColorBrush(couleurTitre);
 
             // A thickness of 0 means no frame for that element.
             cadreImage = config.Configuration.Accueil.cadre_image_epaisseur > 0;
-            cadreCouleurImage = new SolidColorBrush(color1);
+            cadreCouleurImage = new SolidColorBrush(couleurCadreImage);
             cadreEpaisseurImage = new Thickness(config.Configuration.Accueil.cadre_image_epaisseur);
             cadreTitre = config.Configuration.Accueil.cadre_titre_epaisseur > 0;
-            cadreCouleurTitre = new SolidColorBrush(color2);
+            cadreCouleurTitre = new SolidColorBrush(couleurCadreTitre);
             cadreEpaisseurTitre = new Thickness(config.Configuration.Accueil.cadre_titre_epaisseur);
             cadrePlan = config.Configuration.Accueil.cadre_plan_epaisseur > 0;
-            cadreCouleurPlan = new SolidColorBrush(color3);
+            cadreCouleurPlan = new SolidColorBrush(couleurCadrePlan);
             cadreEpaisseurPlan = new Thickness(config.Configuration.Accueil.cadre_plan_epaisseur);
             // The grid is inset by the plan frame thickness. Because the window background is the
             // plan frame colour, this inset shows as the outer frame.
             gridMain.Margin = new Thickness(config.Configuration.Accueil.cadre_plan_epaisseur);
-            Background = new SolidColorBrush(color3);
+            Background = new SolidColorBrush(couleurCadrePlan);
             titreTaille = config.Configuration.Accueil.titre_taille;
             titreFonte = config.Configuration.Accueil.titre_fonte;
-            titreCouleurA = color41;
-            titreCouleurB = color42;
+            titreCouleurA = couleurTitreFond1;
+            titreCouleurB = couleurTitreFond2;
             string backgroundImage;
             string folder = System.AppDomain.CurrentDomain.BaseDirectory;
             folder = System.IO.Path.Combine(folder, @"Images\Textures");
@@ -366,7 +366,7 @@ namespace JaltaVan
             }
             else
             {
-                gridMain.Background = new SolidColorBrush(color5);
+                gridMain.Background = new SolidColorBrush(couleurArrierePlan);
             }
             #endregion
         }
@@ -407,7 +407,7 @@ namespace JaltaVan
                         // Safe only because the search pattern guarantees the suffix.
                         dossier = dossier.Substring(0, dossier.Length - 9); //9 parce que "_articles" contient 9 caractères
                         IniFile ini = new IniFile(Path.Combine(_JaltaVan, dossier + ".ini"));
-                        string s = ini.GetValue("Infos categorie", "Titre");
+                        string titre = ini.GetValue("Infos categorie", "Titre");
                         string image = ini.GetValue("Infos categorie", "Image");
                         image = Path.Combine(_JaltaVan, image);
                         Panel stackPanel = new StackPanel();
@@ -525,7 +525,7 @@ namespace JaltaVan
                         }
                         stackPanel.Children.Add(border);
                         #region Titre
-                        if (s.Length > 0)
+                        if (titre.Length > 0)
                         {
                             LinearGradientBrush linearGradientBrush = new LinearGradientBrush();
                             linearGradientBrush.GradientStops.Add(new GradientStop(titreCouleurA, 0.0));
@@ -545,7 +545,7 @@ namespace JaltaVan
                             textBlock.TextWrapping = TextWrapping.Wrap;
                             textBlock.TextAlignment = TextAlignment.Center;
                             // A tab in the title becomes a line break.
-                            textBlock.Text = s.Replace("\t", "\r\n");
+                            textBlock.Text = titre.Replace("\t", "\r\n");
                             textBlock.FontFamily = new FontFamily(titreFonte);
                             textBlock.FontSize = titreTaille;
                             textBlock.Foreground = titreCouleur;
