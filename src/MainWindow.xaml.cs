@@ -1682,18 +1682,18 @@ namespace JaltaVan
 
                 // **********
 
-                Image iC1 = new Image();
-                iC1.Source = image;
-                iC1.Stretch = Stretch.Uniform;
-                iC1.Width = 230;
-                iC1.MaxHeight = 200;
-                iC1.RenderTransformOrigin = new System.Windows.Point(0.5, 0.5);
+                Image imageMiniature = new Image();
+                imageMiniature.Source = image;
+                imageMiniature.Stretch = Stretch.Uniform;
+                imageMiniature.Width = 230;
+                imageMiniature.MaxHeight = 200;
+                imageMiniature.RenderTransformOrigin = new System.Windows.Point(0.5, 0.5);
 
-                Button imaC1 = new Button();
-                imaC1.Content = iC1;
+                Button boutonMiniature = new Button();
+                boutonMiniature.Content = imageMiniature;
                 Style style = this.Resources["BouttonSansBordure"] as Style;
-                imaC1.Style = style;
-                Panel.SetZIndex(imaC1, 99);
+                boutonMiniature.Style = style;
+                Panel.SetZIndex(boutonMiniature, 99);
 
                 // là on gère s'il y a plusieurs articles par image
                 if (previous == item.Numero)
@@ -1712,12 +1712,12 @@ namespace JaltaVan
                 // places (ranks 1 to 99): the second article of page 3 gives 3 + 2 × 0.01 = 3.02,
                 // the tenth 3.1. The double-to-decimal conversion keeps 15 significant digits, so
                 // the value comes back as exactly 3.02.
-                imaC1.Tag = (decimal)(item.Numero + ((double)compteur * 0.01));
+                boutonMiniature.Tag = (decimal)(item.Numero + ((double)compteur * 0.01));
                 // The panel carries the same tag. Math.Floor of it gives the page number used to
                 // scroll the menu to the current page.
                 p1.Tag = (decimal)(item.Numero + ((double)compteur * 0.01));
 
-                imaC1.Click += (ss, ee) =>
+                boutonMiniature.Click += (ss, ee) =>
                 {
                     try
                     {
@@ -1729,21 +1729,21 @@ namespace JaltaVan
                         // also open the page.
                         if (_caGlisse)
                         {
-                            decimal iis = (decimal)((Button)ss).Tag;
+                            decimal valeurTag = (decimal)((Button)ss).Tag;
 
                             // The integer part is the 1-based page number: 3.02 gives 3, leaving
                             // 0.02.
-                            int iHa = (int)Math.Abs(iis);
-                            iis = iis - (decimal)iHa;
+                            int numeroPage = (int)Math.Abs(valeurTag);
+                            valeurTag = valeurTag - (decimal)numeroPage;
 
                             decimal i; // position de l'image dans la liste de droite
                             // The two decimal places are the rank, whatever the culture's
                             // separator: 0.02 gives 2 and 0.1 (rank 10) gives 10.
-                            i = iis * 100;
+                            i = valeurTag * 100;
 
-                            if (pages.Count > iHa - 1)
+                            if (pages.Count > numeroPage - 1)
                             {
-                                MainFrame.Navigate(new Page1(pages[iHa - 1]));
+                                MainFrame.Navigate(new Page1(pages[numeroPage - 1]));
 
                                 if (config.Configuration.JouerUnSon)
                                 {
@@ -1752,7 +1752,7 @@ namespace JaltaVan
                             }
 
                             ScaleTransform st = new ScaleTransform();
-                            iC1.RenderTransform = st;
+                            imageMiniature.RenderTransform = st;
                             System.Windows.Media.Animation.DoubleAnimation myDoubleAnimation = new System.Windows.Media.Animation.DoubleAnimation(1, 1.3, TimeSpan.FromMilliseconds(300));
                             myDoubleAnimation.AutoReverse = true;
                             // Pulses the thumbnail to 1.3 times its size and back, 600 ms in all.
@@ -1764,7 +1764,7 @@ namespace JaltaVan
                             // pages is zero-based while Numero is one-based, hence the minus one.
                             // With articleIndex set, the next popup cycle shows this article
                             // first.
-                            imageIndex = iHa - 1;
+                            imageIndex = numeroPage - 1;
                             articleIndex = (int)i;
 
                             _timerPopupArticleSecondes = 0;
@@ -1777,9 +1777,9 @@ namespace JaltaVan
                     }
                 };
 
-                imaC1.Margin = new System.Windows.Thickness(0, config.Configuration.EspaceDevant1, 0, 0);
+                boutonMiniature.Margin = new System.Windows.Thickness(0, config.Configuration.EspaceDevant1, 0, 0);
 
-                p1.Children.Add(imaC1);
+                p1.Children.Add(boutonMiniature);
 
                 // **********
 
@@ -1825,16 +1825,16 @@ namespace JaltaVan
                     // Ombres[titre_ombre - 1]. 0 means no shadow, and a solid title background is
                     // used instead. The effect object is shared, so every element using the same
                     // number gets the last settings written.
-                    int ye = config.Configuration.Menu.titre_ombre;
-                    if (ye > 0)
+                    int numeroOmbreTitre = config.Configuration.Menu.titre_ombre;
+                    if (numeroOmbreTitre > 0)
                     {
-                        DropShadowEffect e = this.Resources["dropShadow" + ye.ToString()] as DropShadowEffect;
-                        e.ShadowDepth = config.Configuration.Ombres[ye - 1].Distance;
-                        e.Color = (Color)ColorConverter.ConvertFromString(config.Configuration.Ombres[ye - 1].Couleur);
+                        DropShadowEffect e = this.Resources["dropShadow" + numeroOmbreTitre.ToString()] as DropShadowEffect;
+                        e.ShadowDepth = config.Configuration.Ombres[numeroOmbreTitre - 1].Distance;
+                        e.Color = (Color)ColorConverter.ConvertFromString(config.Configuration.Ombres[numeroOmbreTitre - 1].Couleur);
                         // Mirrors the configured angle about the vertical axis, so 30 becomes 150.
-                        e.Direction = 180 - config.Configuration.Ombres[ye - 1].Direction;
-                        e.BlurRadius = config.Configuration.Ombres[ye - 1].Flou;
-                        e.Opacity = config.Configuration.Ombres[ye - 1].Opacite;
+                        e.Direction = 180 - config.Configuration.Ombres[numeroOmbreTitre - 1].Direction;
+                        e.BlurRadius = config.Configuration.Ombres[numeroOmbreTitre - 1].Flou;
+                        e.Opacity = config.Configuration.Ombres[numeroOmbreTitre - 1].Opacite;
                         bl.Effect = e;
                     }
                     else
@@ -1914,15 +1914,15 @@ namespace JaltaVan
 
                     // Same shadow selection as for the title, but with no solid background when
                     // the value is 0, since the label already has its gradient.
-                    int ye2 = config.Configuration.Menu.description_ombre;
-                    if (ye2 > 0)
+                    int numeroOmbreDescription = config.Configuration.Menu.description_ombre;
+                    if (numeroOmbreDescription > 0)
                     {
-                        DropShadowEffect e = this.Resources["dropShadow" + ye2.ToString()] as DropShadowEffect;
-                        e.ShadowDepth = config.Configuration.Ombres[ye2 - 1].Distance;
-                        e.Color = (Color)ColorConverter.ConvertFromString(config.Configuration.Ombres[ye2 - 1].Couleur);
-                        e.Direction = 180 - config.Configuration.Ombres[ye2 - 1].Direction;
-                        e.BlurRadius = config.Configuration.Ombres[ye2 - 1].Flou;
-                        e.Opacity = config.Configuration.Ombres[ye2 - 1].Opacite;
+                        DropShadowEffect e = this.Resources["dropShadow" + numeroOmbreDescription.ToString()] as DropShadowEffect;
+                        e.ShadowDepth = config.Configuration.Ombres[numeroOmbreDescription - 1].Distance;
+                        e.Color = (Color)ColorConverter.ConvertFromString(config.Configuration.Ombres[numeroOmbreDescription - 1].Couleur);
+                        e.Direction = 180 - config.Configuration.Ombres[numeroOmbreDescription - 1].Direction;
+                        e.BlurRadius = config.Configuration.Ombres[numeroOmbreDescription - 1].Flou;
+                        e.Opacity = config.Configuration.Ombres[numeroOmbreDescription - 1].Opacite;
                         bl2.Effect = e;
                     }
 
