@@ -601,7 +601,7 @@ namespace JaltaVan
                             TITRE = Messages.CONFIGURATION_INCORRECTE,
                             MESSAGE = string.Format(Messages.CONFIGURATION_INCORRECTE_MESSAGE, JaltaVan)
                         };
-                        var resultat = msg.ShowDialog();
+                        msg.ShowDialog();
                         msg.Close();
                     }
 
@@ -955,8 +955,7 @@ namespace JaltaVan
                 }
                 else
                 {
-                    SolidColorBrush myBrush = new SolidColorBrush(backcolor);
-                    MainFrame.Background = myBrush;
+                    MainFrame.Background = new SolidColorBrush(backcolor);
                 }
 
                 frmAccueil = new frmAccueil();
@@ -1247,7 +1246,7 @@ namespace JaltaVan
                         // First pass: popups for the page on screen. With articleIndex 0, every
                         // article of the page is shown in turn. Otherwise only the article whose
                         // rank equals articleIndex is shown, and the loop stops.
-                        if (!_fermeeParForce && (object)frmAccueil == null && picto.Numero == imageIndex + 1)
+                        if (!_fermeeParForce && frmAccueil == null && picto.Numero == imageIndex + 1)
                         {
                             // rang counts consecutive pictos with the same Numero, so pictos
                             // numbered 2, 2, 3 get ranks 1, 2, 1. This needs the articles of one
@@ -1279,7 +1278,7 @@ namespace JaltaVan
                                 {
                                     Application.Current.Properties["utilisateur_actif"] = DateTime.Now;
                                 }
-                                if ((object)frmArticle != null)
+                                if (frmArticle != null)
                                 {
                                     frmArticle.Close();
                                     frmArticle = null;
@@ -1295,7 +1294,7 @@ namespace JaltaVan
                                 {
                                     Application.Current.Properties["utilisateur_actif"] = DateTime.Now;
                                 }
-                                if ((object)frmArticle != null)
+                                if (frmArticle != null)
                                 {
                                     frmArticle.Close();
                                     frmArticle = null;
@@ -1306,7 +1305,7 @@ namespace JaltaVan
                     }
 
                     // les autres articles de la page ou de la categorie
-                    if (articleIndex > 0 && !_fermeeParForce && (object)frmAccueil == null)
+                    if (articleIndex > 0 && !_fermeeParForce && frmAccueil == null)
                     {
                         if (config.Configuration.Montrer == Montrer.Categorie || config.Configuration.Montrer == Montrer.Page)
                         {
@@ -1336,7 +1335,7 @@ namespace JaltaVan
                                         {
                                             Application.Current.Properties["utilisateur_actif"] = DateTime.Now;
                                         }
-                                        if ((object)frmArticle != null)
+                                        if (frmArticle != null)
                                         {
                                             frmArticle.Close();
                                             frmArticle = null;
@@ -1388,7 +1387,7 @@ namespace JaltaVan
                     DateTime derniere_utilisation = (DateTime)Application.Current.Properties["utilisateur_actif"];
                     double utilisateur_absent_sec = DateTime.Now.Subtract(derniere_utilisation).TotalSeconds;
 
-                    if (!reservation && !_configuration_en_cours && utilisateur_absent_sec > (_delaiEcranAccueil + _delaiPopupArticle) && (object)frmAccueil == null)
+                    if (!reservation && !_configuration_en_cours && utilisateur_absent_sec > (_delaiEcranAccueil + _delaiPopupArticle) && frmAccueil == null)
                     {
                         // Closing the popup here ends its ShowDialog inside
                         // timerPopupArticle_Tick. _fermeeParForce tells that loop not to open the
@@ -1542,8 +1541,7 @@ namespace JaltaVan
             }
             else
             {
-                SolidColorBrush myBrush = new SolidColorBrush(backcolor);
-                VerticalPanel.Background = myBrush;
+                VerticalPanel.Background = new SolidColorBrush(backcolor);
             }
 
             if (pictos.Count > 0)
@@ -1691,8 +1689,7 @@ namespace JaltaVan
 
                 Button boutonMiniature = new Button();
                 boutonMiniature.Content = imageMiniature;
-                Style style = this.Resources["BouttonSansBordure"] as Style;
-                boutonMiniature.Style = style;
+                boutonMiniature.Style = this.Resources["BouttonSansBordure"] as Style;
                 Panel.SetZIndex(boutonMiniature, 99);
 
                 // là on gère s'il y a plusieurs articles par image
@@ -1839,8 +1836,7 @@ namespace JaltaVan
                     }
                     else
                     {
-                        SolidColorBrush myBrush = new SolidColorBrush(titlebackcolor);
-                        bl.Background = myBrush;
+                        bl.Background = new SolidColorBrush(titlebackcolor);
                     }
 
                     p1.Children.Add(bl);
@@ -1884,8 +1880,7 @@ namespace JaltaVan
                     l1.Margin = new Thickness(4, 0, 4, 10);
                     l1.BorderThickness = new Thickness(config.Configuration.Menu.description_taille_bordure);
                     l1.Background = myBrush;
-                    Style style2 = this.Resources["LabelArrondi"] as Style;
-                    l1.Style = style2;
+                    l1.Style = this.Resources["LabelArrondi"] as Style;
 
                     TextBlock bl2 = new TextBlock();
                     bl2.MaxHeight = 200;
