@@ -1226,9 +1226,9 @@ namespace JaltaVan
                     }
 
                     // Verification pour pas qu'elle affiche par dessus une fenetre reservation
-                    bool reservation = (bool?)Application.Current.Properties["msgboxagba"] == true;
+                    bool msgBoxOuverte = (bool?)Application.Current.Properties["msgboxagba"] == true;
 
-                    if (reservation)
+                    if (msgBoxOuverte)
                     {
                         return;
                     }
@@ -1381,13 +1381,13 @@ namespace JaltaVan
                 // DISPLAY MESSAGE BOX
                 if (_timerAccueilSecondes > (_delaiEcranAccueil + _delaiPopupArticle))
                 {
-                    bool reservation = (bool?)Application.Current.Properties["msgboxagba"] == true;
+                    bool msgBoxOuverte = (bool?)Application.Current.Properties["msgboxagba"] == true;
                     // Unboxing requires utilisateur_actif to be set already. Window_Loaded sets it
                     // before starting this timer.
                     DateTime derniere_utilisation = (DateTime)Application.Current.Properties["utilisateur_actif"];
                     double utilisateur_absent_sec = DateTime.Now.Subtract(derniere_utilisation).TotalSeconds;
 
-                    if (!reservation && !_configuration_en_cours && utilisateur_absent_sec > (_delaiEcranAccueil + _delaiPopupArticle) && frmAccueil == null)
+                    if (!msgBoxOuverte && !_configuration_en_cours && utilisateur_absent_sec > (_delaiEcranAccueil + _delaiPopupArticle) && frmAccueil == null)
                     {
                         // Closing the popup here ends its ShowDialog inside
                         // timerPopupArticle_Tick. _fermeeParForce tells that loop not to open the
