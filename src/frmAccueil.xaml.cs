@@ -187,7 +187,7 @@ namespace JaltaVan
                 var mySectionNames = ini.GetSections().Keys.Cast<string>().OrderBy(x => x);
                 foreach (string secName in mySectionNames)
                 {
-                    MainWindow.Picto tmp = default(MainWindow.Picto);
+                    MainWindow.Picto picto = default(MainWindow.Picto);
                     string num = "";
                     // Keeps every digit after the last space in the section name. "Article 12"
                     // gives 12 and "Article 1a2" also gives 12. A name without digits gives 0. A
@@ -201,28 +201,28 @@ namespace JaltaVan
                         }
                     }
                     int.TryParse(num, out int n);
-                    tmp.Numero = n;
-                    tmp.Nom = ini.GetValue(secName, "Nom");
-                    tmp.Audio = ini.GetValue(secName, "Audio");
-                    tmp.Video = ini.GetValue(secName, "Video");
+                    picto.Numero = n;
+                    picto.Nom = ini.GetValue(secName, "Nom");
+                    picto.Audio = ini.GetValue(secName, "Audio");
+                    picto.Video = ini.GetValue(secName, "Video");
                     // Formulaire is null when missing or not an integer.
                     if (int.TryParse(ini.GetValue(secName, "Formulaire"), out int f))
-                        tmp.Formulaire = f;
+                        picto.Formulaire = f;
                     else
-                        tmp.Formulaire = null;
+                        picto.Formulaire = null;
                     string image = ini.GetValue(secName, "Image");
                     image = Path.Combine(_JaltaVan, image);
                     if (File.Exists(image))
                     {
-                        tmp.Image = new BitmapImage(new Uri(image, UriKind.Absolute));
+                        picto.Image = new BitmapImage(new Uri(image, UriKind.Absolute));
                     }
                     else
                     {
-                        tmp.Image = new BitmapImage(new Uri(@"pack://application:,,,/Images/pixabay-tshirt-2428521_640.jpg"));
+                        picto.Image = new BitmapImage(new Uri(@"pack://application:,,,/Images/pixabay-tshirt-2428521_640.jpg"));
                     }
-                    tmp.Titre = ini.GetValue(secName, "Titre");
-                    tmp.Description = ini.GetValue(secName, "Description");
-                    MainWindow.pictos.Add(tmp);
+                    picto.Titre = ini.GetValue(secName, "Titre");
+                    picto.Description = ini.GetValue(secName, "Description");
+                    MainWindow.pictos.Add(picto);
                 }
                 // Only the first MainWindow found is refreshed.
                 foreach (var window in Application.Current.Windows.OfType<MainWindow>())
