@@ -210,18 +210,18 @@ namespace JaltaVan {
                     mediaPlayer.Close();
 
                     if (File.Exists(fichier_a_supprimer)) {  // supprimer l'ancien fichier
-                        bool supprimer = false;
+                        bool trouve = false;
                         // The old file is deleted only if no other article uses the same file
                         // name. Every item must be an Article, or the cast throws.
                         foreach (Article art in _listbox.Items) {
                             // A reference comparison skips the article being edited.
                             if ((object)art != _listbox.SelectedItem) {
                                 if (Path.GetFileName(fichier_a_supprimer) == Path.GetFileName(art.Video)) {
-                                    supprimer = true;
+                                    trouve = true;
                                 }
                             }
                         }
-                        if (!supprimer) {
+                        if (!trouve) {
                             File.Delete(fichier_a_supprimer);
                         }
                     }
