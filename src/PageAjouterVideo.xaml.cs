@@ -215,7 +215,7 @@ namespace JaltaVan {
                         // name. Every item must be an Article, or the cast throws.
                         foreach (Article art in _listbox.Items) {
                             // A reference comparison skips the article being edited.
-                            if ((object)art != _listbox.SelectedItem) {
+                            if (art != _listbox.SelectedItem) {
                                 if (Path.GetFileName(fichier_a_supprimer) == Path.GetFileName(art.Video)) {
                                     trouve = true;
                                 }
