@@ -77,20 +77,20 @@ namespace JaltaVan
                 if (listbox.SelectedItem != null && !ajouter)
                 {
                     tbTitreInfoBulle.Text = Messages.MODIFIER_ARTICLE;
-                    Article p = listbox.SelectedItem as Article;
+                    Article article = listbox.SelectedItem as Article;
 
-                    this.textboxNom.Text = p.Nom;
-                    this.textboxDescription.Text = p.Description;
-                    this.textboxTitre.Text = p.Titre;
+                    this.textboxNom.Text = article.Nom;
+                    this.textboxDescription.Text = article.Description;
+                    this.textboxTitre.Text = article.Titre;
 
-                    if (File.Exists(p.Image))
+                    if (File.Exists(article.Image))
                     {
                         BitmapImage maBitmapImage = new BitmapImage();
                         maBitmapImage.BeginInit();
                         // OnLoad reads the whole file during EndInit and releases it. The picture
                         // can then be overwritten or deleted later while it is displayed.
                         maBitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                        maBitmapImage.UriSource = new Uri(System.IO.Path.Combine(p.Image));
+                        maBitmapImage.UriSource = new Uri(System.IO.Path.Combine(article.Image));
                         maBitmapImage.EndInit();
                         image.Source = maBitmapImage;
                     }
@@ -244,7 +244,7 @@ namespace JaltaVan
                 // depend on that flag.
                 if (_articleModifiee && !_ajouter)
                 {
-                    Article p = _listbox.SelectedItem as Article;
+                    Article article = _listbox.SelectedItem as Article;
 
                     if (System.IO.File.Exists(_nouvelleImage))
                     {
@@ -253,16 +253,16 @@ namespace JaltaVan
                             // The old picture is removed only when its path differs from the new
                             // one. Otherwise the file just copied would be deleted. A failed
                             // delete is ignored so the save goes on.
-                            if (imagee != p.Image && System.IO.File.Exists(p.Image))
+                            if (imagee != article.Image && System.IO.File.Exists(article.Image))
                             {
-                                System.IO.File.Delete(p.Image);
+                                System.IO.File.Delete(article.Image);
                             }
                         }
                         catch
                         {
 
                         }
-                        p.Image = imagee;
+                        article.Image = imagee;
                         if (System.IO.File.Exists(imagee))
                         {
                             BitmapImage maBitmapImage = new BitmapImage();
@@ -279,17 +279,17 @@ namespace JaltaVan
                             image.Source = new BitmapImage(new Uri("pack://application:,,,/Images/pixabay-tshirt-2428521_640.jpg"));
                         }
                     }
-                    p.Nom = textboxNom.Text;
+                    article.Nom = textboxNom.Text;
                     // Replacing "\r" with a space and dropping "\n" turns "a\r\nb" into "a b".
                     // This keeps each value on one line of the ini file.
-                    p.Titre = textboxTitre.Text.Replace("\r", " ").Replace("\n", "");
-                    p.Description = textboxDescription.Text.Replace("\r", " ").Replace("\n", "");
+                    article.Titre = textboxTitre.Text.Replace("\r", " ").Replace("\n", "");
+                    article.Description = textboxDescription.Text.Replace("\r", " ").Replace("\n", "");
 
                     _listbox.Items.Refresh();
 
                     // Articles are keyed by a letter from their 1-based Numero: Numero 1 gives 'a'
                     // and Numero 3 gives 'c'. Only Numero 1 to 26 map to the letters a to z.
-                    char numeroArticle = (char)((p.Numero - 1) + 97);
+                    char numeroArticle = (char)((article.Numero - 1) + 97);
                     IniFile ini = new IniFile(System.IO.Path.Combine(JaltaVan, _categorie + "_articles.ini"));
                     // The section name is the category, a space, the 1-based page in two digits,
                     // then the letter. For category "Livres" on page index 0 with Numero 2, it is
