@@ -35,7 +35,7 @@ namespace JaltaVan
         /// ajouter true adds a new article, and false edits the one selected in listbox. numeroPage
         /// is zero-based.
         /// </summary>
-        public PageAjouterArticle(bool ajouter, Frame frame, string categorie, int numeroPage, ref ListBox listbox, ref Image imagee)
+        public PageAjouterArticle(bool ajouter, Frame frame, string categorie, int numeroPage, ref ListBox listbox, ref Image imageArticle)
         {
             this.JaltaVan = Path.Combine(@"C:\", "JaltaVan");
             frmClavier _frmClavier;
@@ -69,7 +69,7 @@ namespace JaltaVan
 
                 _frame = frame;
                 _listbox = listbox;
-                _image = imagee;
+                _image = imageArticle;
                 _categorie = categorie;
                 _numeroPage = numeroPage;
                 _ajouter = ajouter;
@@ -220,23 +220,23 @@ namespace JaltaVan
         {
             try
             {
-                string imagee = "";
+                string cheminImage = "";
                 string filename = "";
 
-                // File.Exists returns false for null, so when no picture was chosen, imagee and
+                // File.Exists returns false for null, so when no picture was chosen, cheminImage and
                 // filename stay empty.
                 if (System.IO.File.Exists(_nouvelleImage))
                 {
                     filename = Path.GetFileName(_nouvelleImage);
-                    imagee = System.IO.Path.Combine(JaltaVan, _categorie + "_articles", filename);
+                    cheminImage = System.IO.Path.Combine(JaltaVan, _categorie + "_articles", filename);
 
                     // Copying a file onto itself throws, so the copy is skipped when the picture
                     // already sits in the category folder.
-                    if (_nouvelleImage != imagee)
+                    if (_nouvelleImage != cheminImage)
                     {
                         // Overwrite is on, so a same-named picture already in the folder is
                         // replaced.
-                        System.IO.File.Copy(_nouvelleImage, imagee, true);
+                        System.IO.File.Copy(_nouvelleImage, cheminImage, true);
                     }
                 }
 
@@ -253,7 +253,7 @@ namespace JaltaVan
                             // The old picture is removed only when its path differs from the new
                             // one. Otherwise the file just copied would be deleted. A failed
                             // delete is ignored so the save goes on.
-                            if (imagee != article.Image && System.IO.File.Exists(article.Image))
+                            if (cheminImage != article.Image && System.IO.File.Exists(article.Image))
                             {
                                 System.IO.File.Delete(article.Image);
                             }
@@ -262,13 +262,13 @@ namespace JaltaVan
                         {
 
                         }
-                        article.Image = imagee;
-                        if (System.IO.File.Exists(imagee))
+                        article.Image = cheminImage;
+                        if (System.IO.File.Exists(cheminImage))
                         {
                             BitmapImage maBitmapImage = new BitmapImage();
                             maBitmapImage.BeginInit();
                             maBitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                            maBitmapImage.UriSource = new Uri(imagee);
+                            maBitmapImage.UriSource = new Uri(cheminImage);
                             maBitmapImage.EndInit();
                             _image.Source = maBitmapImage;
                             image.Source = maBitmapImage;
@@ -297,7 +297,7 @@ namespace JaltaVan
                     ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + numeroArticle, "Nom", textboxNom.Text);
                     ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + numeroArticle, "Titre", textboxTitre.Text.Replace("\r", " ").Replace("\n", ""));
                     ini.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + numeroArticle, "Description", textboxDescription.Text.Replace("\r", " ").Replace("\n", ""));
-                    if (System.IO.File.Exists(imagee))
+                    if (System.IO.File.Exists(cheminImage))
                     {
                         // The Image key is written only when a new picture was copied. It stores a
                         // path relative to the categories folder, such as "Livres_articles\x.jpg".
@@ -310,7 +310,7 @@ namespace JaltaVan
                 {
                     // An entry is added only if it has a picture or at least one non-empty field.
                     // Otherwise the page just closes.
-                    if (System.IO.File.Exists(imagee) || textboxTitre.Text != "" || textboxDescription.Text != "" || textboxNom.Text != "")
+                    if (System.IO.File.Exists(cheminImage) || textboxTitre.Text != "" || textboxDescription.Text != "" || textboxNom.Text != "")
                     {
                         // For a new article the letter comes from the current item count. With 2
                         // items it is 'c', which matches the Numero of count + 1 = 3 given to the
@@ -327,13 +327,13 @@ namespace JaltaVan
                         // If the list is not bound to an ObservableCollection<Article>, collection
                         // is null. The Add then throws, which skips hiding the frame.
                         ObservableCollection<Article> collection = _listbox.Items.SourceCollection as ObservableCollection<Article>;
-                        collection.Add(new Article { Numero = collection.Count + 1, Nom = textboxNom.Text, Image = imagee, Titre = textboxTitre.Text.Replace("\r", " ").Replace("\n", ""), Description = textboxDescription.Text.Replace("\r", " ").Replace("\n", "") });
-                        if (System.IO.File.Exists(imagee))
+                        collection.Add(new Article { Numero = collection.Count + 1, Nom = textboxNom.Text, Image = cheminImage, Titre = textboxTitre.Text.Replace("\r", " ").Replace("\n", ""), Description = textboxDescription.Text.Replace("\r", " ").Replace("\n", "") });
+                        if (System.IO.File.Exists(cheminImage))
                         {
                             BitmapImage maBitmapImage = new BitmapImage();
                             maBitmapImage.BeginInit();
                             maBitmapImage.CacheOption = BitmapCacheOption.OnLoad;
-                            maBitmapImage.UriSource = new Uri(imagee);
+                            maBitmapImage.UriSource = new Uri(cheminImage);
                             maBitmapImage.EndInit();
                             _image.Source = maBitmapImage;
                         }
