@@ -128,8 +128,7 @@ namespace JaltaVan
                 if (System.Windows.Application.Current.Properties["dossier_en_cours"] != null && System.Windows.Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty)
                     dialog.InitialDirectory = System.Windows.Application.Current.Properties["dossier_en_cours"].ToString();
 
-                bool? result = dialog.ShowDialog();
-                if (result == true)
+                if (dialog.ShowDialog() == true)
                 {
                     if (File.Exists(dialog.FileName))
                     {

@@ -312,8 +312,7 @@ namespace JaltaVan
                         // Numero 1 gives 'a', 2 gives 'b'. For category "Fruits", page index 0 and
                         // Numero 2, the section is "Fruits 01b".
                         char lettreArticle = (char)(article.Numero + 96);
-                        string ini = Path.Combine(JaltaVan, _categorie + "_articles.ini");
-                        IniFile iniFile = new IniFile(ini);
+                        IniFile iniFile = new IniFile(Path.Combine(JaltaVan, _categorie + "_articles.ini"));
                         iniFile.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettreArticle.ToString(), "Audio",
                             File.Exists(destFile) ? Path.Combine(_categorie + "_articles", fichierNom) : "");
 
@@ -322,8 +321,7 @@ namespace JaltaVan
                     else if (File.Exists(destFile))
                     {
                         char lettreArticle = (char)((_listbox.SelectedItem as Article).Numero + 96);
-                        string ini = Path.Combine(JaltaVan, _categorie + "_articles.ini");
-                        IniFile iniFile = new IniFile(ini);
+                        IniFile iniFile = new IniFile(Path.Combine(JaltaVan, _categorie + "_articles.ini"));
                         iniFile.SetValue(_categorie + " " + (_numeroPage + 1).ToString("D2") + lettreArticle.ToString(), "Audio",
                                 Path.Combine(_categorie + "_articles", fichierNom));
 

@@ -1078,8 +1078,7 @@ namespace JaltaVan
                 if (listePagesModifiee || listeArticlesModifiee)
                 {
                     // Enregistrement dans le fichier de configuration de la catégorie
-                    var c = (listBoxPages.Tag as Collection<string>);
-                    string categorie = c.ElementAt(0);
+                    string categorie = (listBoxPages.Tag as Collection<string>).ElementAt(0);
                     // Title and image as on disk, where "Modifier" may have changed them
                     var SectionINI_categorie = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
                     string sTitre = SectionINI_categorie.GetValue("Infos categorie", "Titre");
