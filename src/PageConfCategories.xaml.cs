@@ -430,7 +430,7 @@ namespace JaltaVan
 
                 Window win = new Window
                 {
-                    Owner = (Window)frmConfigurationActive,
+                    Owner = frmConfigurationActive,
                     ShowInTaskbar = false,
                     Background = Brushes.Transparent,
                     AllowsTransparency = true,
