@@ -963,12 +963,12 @@ namespace JaltaVan
                     listeArticlesModifiee = true;
                     bouttonEnregistrer.Visibility = Visibility.Visible;
                     labelCopyRight.Visibility = Visibility.Hidden;
-                    var monArticle2 = listBoxArticles.SelectedItem as Article;
+                    var articleASupprimer = listBoxArticles.SelectedItem as Article;
 
                     // Ajoute le fichier à la collection des fichiers à supprimer
-                    fichiersASupprimer.Add(monArticle2.Image);
+                    fichiersASupprimer.Add(articleASupprimer.Image);
 
-                    collectionArticles.Remove(monArticle2);
+                    collectionArticles.Remove(articleASupprimer);
 
                     listBoxArticles.SelectedIndex = 0;
 
