@@ -337,12 +337,12 @@ namespace JaltaVan
                         modifierMenu.HorizontalAlignment = HorizontalAlignment.Center;
                         modifierMenu.Orientation = Orientation.Vertical;
 
-                        var imageMenu = new System.Windows.Controls.Label();
-                        imageMenu.Content = Messages.MODIFIER;
-                        imageMenu.HorizontalAlignment = HorizontalAlignment.Center;
-                        imageMenu.Foreground = Brushes.DarkTurquoise;
-                        imageMenu.Style = this.Resources["Style2"] as System.Windows.Style;
-                        modifierMenu.Children.Add(imageMenu);
+                        var labelModifier = new System.Windows.Controls.Label();
+                        labelModifier.Content = Messages.MODIFIER;
+                        labelModifier.HorizontalAlignment = HorizontalAlignment.Center;
+                        labelModifier.Foreground = Brushes.DarkTurquoise;
+                        labelModifier.Style = this.Resources["Style2"] as System.Windows.Style;
+                        modifierMenu.Children.Add(labelModifier);
 
                         var boutonMenu = new Button();
                         boutonMenu.Margin = new System.Windows.Thickness(5);
