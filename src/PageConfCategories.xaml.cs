@@ -162,14 +162,14 @@ namespace JaltaVan
 
                         if (File.Exists(sImage))
                         {
-                            var URL = new BitmapImage();
-                            URL.BeginInit();
+                            var bitmapImage = new BitmapImage();
+                            bitmapImage.BeginInit();
                             // OnLoad reads the whole file at EndInit and then releases it, so the
                             // image can later be replaced or deleted while it is still shown.
-                            URL.CacheOption = BitmapCacheOption.OnLoad;
-                            URL.UriSource = new Uri(@sImage);
-                            URL.EndInit();
-                            imagebase.Source = URL;
+                            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmapImage.UriSource = new Uri(sImage);
+                            bitmapImage.EndInit();
+                            imagebase.Source = bitmapImage;
                         }
                         else
                         {
@@ -508,12 +508,12 @@ namespace JaltaVan
                                 File.Copy(openFileDialog.FileName, cheminCategorie, true);
 
                             // Mise à jour de l'image de la page
-                            var URL = new BitmapImage();
-                            URL.BeginInit();
-                            URL.CacheOption = BitmapCacheOption.OnLoad;
-                            URL.UriSource = new Uri(cheminCategorie);
-                            URL.EndInit();
-                            imagePage.Source = URL;
+                            var bitmapImage = new BitmapImage();
+                            bitmapImage.BeginInit();
+                            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmapImage.UriSource = new Uri(cheminCategorie);
+                            bitmapImage.EndInit();
+                            imagePage.Source = bitmapImage;
 
                             collectionPages.Add(new oPage
                             {
@@ -811,12 +811,12 @@ namespace JaltaVan
                                 File.Copy(openFileDialog.FileName, cheminCategorie, true);
 
                             // Mise à jour de l'image de la page
-                            var URL = new BitmapImage();
-                            URL.BeginInit();
-                            URL.CacheOption = BitmapCacheOption.OnLoad;
-                            URL.UriSource = new Uri(cheminCategorie);
-                            URL.EndInit();
-                            imagePage.Source = URL;
+                            var bitmapImage = new BitmapImage();
+                            bitmapImage.BeginInit();
+                            bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                            bitmapImage.UriSource = new Uri(cheminCategorie);
+                            bitmapImage.EndInit();
+                            imagePage.Source = bitmapImage;
 
                             var page = listBoxPages.SelectedItem as oPage;
                             
@@ -872,12 +872,12 @@ namespace JaltaVan
 
                     if (File.Exists(urlImage))
                     {
-                        var URL = new BitmapImage();
-                        URL.BeginInit();
-                        URL.CacheOption = BitmapCacheOption.OnLoad;
-                        URL.UriSource = new Uri(urlImage);
-                        URL.EndInit();
-                        imagePage.Source = URL;
+                        var bitmapImage = new BitmapImage();
+                        bitmapImage.BeginInit();
+                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                        bitmapImage.UriSource = new Uri(urlImage);
+                        bitmapImage.EndInit();
+                        imagePage.Source = bitmapImage;
                     }
                     else
                     {
@@ -1022,12 +1022,12 @@ namespace JaltaVan
                     var urlImage = article.Image;
                     if (File.Exists(urlImage))
                     {
-                        var URL = new BitmapImage();
-                        URL.BeginInit();
-                        URL.CacheOption = BitmapCacheOption.OnLoad;
-                        URL.UriSource = new Uri(urlImage);
-                        URL.EndInit();
-                        imageArticle.Source = URL;
+                        var bitmapImage = new BitmapImage();
+                        bitmapImage.BeginInit();
+                        bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                        bitmapImage.UriSource = new Uri(urlImage);
+                        bitmapImage.EndInit();
+                        imageArticle.Source = bitmapImage;
                     }
                     else
                     {
