@@ -236,7 +236,7 @@ namespace JaltaVan
                                     foreach (var SectionArticle in SectionINI_tertiaire.GetSections().Keys.Cast<string>().OrderBy(x => x))
                                     {
                                         int numero_article_sans_lettres;
-                                        string tempStr = "";
+                                        string chiffres = "";
 
                                         // Article sections are named "<category> <page><letter>",
                                         // such as "Musee 02b". The text after the last space is
@@ -244,18 +244,18 @@ namespace JaltaVan
                                         // the article is attached to page 2. A section name
                                         // without a space makes Substring throw and ends the load
                                         // in the handler below.
-                                        string s1 = SectionArticle.Substring(SectionArticle.LastIndexOf(" "));
-                                        for (int i = 0; i < s1.Length; i++)
+                                        string finSection = SectionArticle.Substring(SectionArticle.LastIndexOf(" "));
+                                        for (int i = 0; i < finSection.Length; i++)
                                         {
-                                            if (int.TryParse(s1[i].ToString(), out numero_article_sans_lettres))
+                                            if (int.TryParse(finSection[i].ToString(), out numero_article_sans_lettres))
                                             {
-                                                tempStr += numero_article_sans_lettres.ToString();
+                                                chiffres += numero_article_sans_lettres.ToString();
                                             }
                                         }
                                         // When no digit is found the number stays 0, and the
                                         // article matches no page, since saved pages are numbered
                                         // from 1.
-                                        int.TryParse(tempStr, out numero_article_sans_lettres);
+                                        int.TryParse(chiffres, out numero_article_sans_lettres);
 
                                         if (SectionSous_categorie == numero_article_sans_lettres)
                                         {
@@ -629,17 +629,17 @@ namespace JaltaVan
                 foreach (var SectionArticle in SectionINI_tertiaire.GetSections().Keys.Cast<string>().OrderBy(x => x))
                 {
                     int numero_article_sans_lettres;
-                    string tempStr = "";
+                    string chiffres = "";
 
-                    string s1 = SectionArticle.Substring(SectionArticle.LastIndexOf(" "));
-                    for (int i = 0; i < s1.Length; i++)
+                    string finSection = SectionArticle.Substring(SectionArticle.LastIndexOf(" "));
+                    for (int i = 0; i < finSection.Length; i++)
                     {
-                        if (int.TryParse(s1[i].ToString(), out numero_article_sans_lettres))
+                        if (int.TryParse(finSection[i].ToString(), out numero_article_sans_lettres))
                         {
-                            tempStr += numero_article_sans_lettres.ToString();
+                            chiffres += numero_article_sans_lettres.ToString();
                         }
                     }
-                    int.TryParse(tempStr, out numero_article_sans_lettres);
+                    int.TryParse(chiffres, out numero_article_sans_lettres);
 
                     var unPicto = new MainWindow.Picto();
                     // The picto number keeps only the digits of the section name, so "Musee 02a"
