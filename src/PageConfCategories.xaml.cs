@@ -646,11 +646,11 @@ namespace JaltaVan
                     // and "Musee 02b" both get 2, the page number.
                     unPicto.Numero = numero_article_sans_lettres;
                     unPicto.Nom = SectionINI_tertiaire.GetValue(SectionArticle, "Nom");
-                    string chaine = SectionINI_tertiaire.GetValue(SectionArticle, "Image");
-                    chaine = System.IO.Path.Combine(JaltaVan, chaine);
-                    if (File.Exists(chaine))
+                    string cheminImage = SectionINI_tertiaire.GetValue(SectionArticle, "Image");
+                    cheminImage = System.IO.Path.Combine(JaltaVan, cheminImage);
+                    if (File.Exists(cheminImage))
                     {
-                        unPicto.Image = new BitmapImage(new Uri(@chaine, UriKind.Absolute));
+                        unPicto.Image = new BitmapImage(new Uri(cheminImage, UriKind.Absolute));
                     }
                     else
                     {
