@@ -1183,9 +1183,9 @@ namespace JaltaVan
                 {
                     string categorie = new DirectoryInfo(dossier).Name;
                     categorie = categorie.Substring(0, categorie.Length - 9);
-                    IniFile SectionINI1 = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
-                    SectionINI1.SetValue("Infos categorie", "Configuration", checkboxValiderConfiguration.IsChecked == true ? "terminée" : "en cours");
-                    SectionINI1.Save();
+                    IniFile SectionINI_categorie = new IniFile(System.IO.Path.Combine(JaltaVan, categorie + ".ini"));
+                    SectionINI_categorie.SetValue("Infos categorie", "Configuration", checkboxValiderConfiguration.IsChecked == true ? "terminée" : "en cours");
+                    SectionINI_categorie.Save();
                 }
             }
             catch (Exception ex)
