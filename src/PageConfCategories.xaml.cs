@@ -135,7 +135,7 @@ namespace JaltaVan
                 {
                     // Reassigned for every category, so after the loop it is the last category's
                     // button.
-                    Button bouton_precedent = null;
+                    Button boutonCategorie = null;
 
                     // Every folder ending in "_articles" is one category. Its name without that
                     // suffix gives the settings files <name>.ini and <name>_articles.ini in the
@@ -179,9 +179,9 @@ namespace JaltaVan
                         imagebase.Stretch = Stretch.Fill;
                         imagebase.RenderTransformOrigin = new Point(0.5, 0.5);
 
-                        bouton_precedent = new Button();
-                        bouton_precedent.Content = imagebase;
-                        bouton_precedent.Click += (ss, ee) =>
+                        boutonCategorie = new Button();
+                        boutonCategorie.Content = imagebase;
+                        boutonCategorie.Click += (ss, ee) =>
                         {
                             try
                             {
@@ -323,7 +323,7 @@ namespace JaltaVan
                         nomcategorie.FontSize = 14;
                         spCategories.Children.Add(nomcategorie);
 
-                        spCategories.Children.Add(bouton_precedent);
+                        spCategories.Children.Add(boutonCategorie);
 
                         TextBlock txtTitre = new TextBlock();
                         txtTitre.TextWrapping = TextWrapping.WrapWithOverflow;
@@ -376,8 +376,8 @@ namespace JaltaVan
 
                     // Simulating a click loads the last category of the list at start-up. With no
                     // category folder nothing is loaded, and listBoxPages.Tag stays null.
-                    if (bouton_precedent != null)
-                        bouton_precedent.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this));
+                    if (boutonCategorie != null)
+                        boutonCategorie.RaiseEvent(new RoutedEventArgs(Button.ClickEvent, this));
                 }
 
                 // Closing is cancelled and the first tab is shown when there are unsaved changes
