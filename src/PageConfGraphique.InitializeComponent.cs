@@ -9,7 +9,7 @@ namespace JaltaVan
     {
         /// <summary>
         /// Charge PageConfGraphique.xaml (sans x:Class), affecte chaque champ de
-        /// ConfigurationGraphique.xaml.cs à l'élément de même nom, puis attache les événements.
+        /// PageConfGraphique.Controles.cs à l'élément de même nom, puis attache les événements.
         /// </summary>
         private void InitializeComponent()
         {
