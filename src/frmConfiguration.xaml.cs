@@ -66,8 +66,8 @@ namespace JaltaVan
         public void ChargerApparence()
         {
             // This throws if "Langue" is not set; the constructor's catch reports it.
-            String strParam = System.Windows.Application.Current.Properties["Langue"].ToString();
-            ArabicCheckBox.IsChecked = strParam == "ar";
+            String langue = System.Windows.Application.Current.Properties["Langue"].ToString();
+            ArabicCheckBox.IsChecked = langue == "ar";
 
             // Text direction follows the thread's UI culture, not the "Langue" setting.
             if (Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName.ToLower() == "ar")
@@ -149,12 +149,12 @@ namespace JaltaVan
         {
             try
             {
-                int HeightPads = ArabicCheckBox.IsChecked == true ? 20 : 10;
+                int marge = ArabicCheckBox.IsChecked == true ? 20 : 10;
                 // The disabled filler tab takes up the header space left over, which pushes the
                 // "?" tab to the far end. For example, a 900 control with headers of 100, 120, 110
                 // and 30 and a padding of 10 gives 530. The padding is 20 when the language is
                 // Arabic.
-                double width = tabPages.ActualWidth - HeightPads - (tabGenerale.ActualWidth + tabCategories.ActualWidth + tabApparence.ActualWidth + tabApropos.ActualWidth);
+                double width = tabPages.ActualWidth - marge - (tabGenerale.ActualWidth + tabCategories.ActualWidth + tabApparence.ActualWidth + tabApropos.ActualWidth);
                 // When there is no space left, the filler keeps its last width.
                 if (width > 0)
                 {
@@ -171,10 +171,10 @@ namespace JaltaVan
         {
             try
             {
-                int HeightPads = ArabicCheckBox.IsChecked == true ? 20 : 10;
+                int marge = ArabicCheckBox.IsChecked == true ? 20 : 10;
                 // Same width calculation as in TabPages_Loaded, repeated on every layout pass so
                 // the filler tab follows window resizes.
-                double width = tabPages.ActualWidth - HeightPads - (tabGenerale.ActualWidth + tabCategories.ActualWidth + tabApparence.ActualWidth + tabApropos.ActualWidth);
+                double width = tabPages.ActualWidth - marge - (tabGenerale.ActualWidth + tabCategories.ActualWidth + tabApparence.ActualWidth + tabApropos.ActualWidth);
                 if (width > 0)
                 {
                     invisibletab.Width = width;
