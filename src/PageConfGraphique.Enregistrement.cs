@@ -347,17 +347,17 @@ namespace JaltaVan
                 // "<categorie>.ini" beside it. For example, "Voyage_articles" gives "Voyage.ini".
                 // Every such file gets its Configuration flag rewritten, and a missing ini is
                 // written through IniFile under that name.
-                DirectoryInfo b = new DirectoryInfo(JaltaVan);
-                if (b.Exists)
+                DirectoryInfo dossierCategories = new DirectoryInfo(JaltaVan);
+                if (dossierCategories.Exists)
                 {
                     foreach (String dir in Directory.GetDirectories(JaltaVan, "*_articles"))
                     {
-                        String d = new DirectoryInfo(dir).Name;
+                        String nomCategorie = new DirectoryInfo(dir).Name;
                         // Strips the "_articles" suffix from the folder name to get the category
                         // name.
-                        d = d.Substring(0, d.Length - "_articles".Length);
+                        nomCategorie = nomCategorie.Substring(0, nomCategorie.Length - "_articles".Length);
 
-                        IniFile fichierIni = new IniFile(System.IO.Path.Combine(JaltaVan, d + ".ini"));
+                        IniFile fichierIni = new IniFile(System.IO.Path.Combine(JaltaVan, nomCategorie + ".ini"));
 
                         // A checked box gives "terminée" and an unchecked or indeterminate box
                         // gives "en cours". These exact strings are what the ini files store.
