@@ -406,8 +406,7 @@ namespace JaltaVan
                     Image.EndInit();
                     // The ImageBrush keeps its default Fill stretch, so the image is scaled to the
                     // whole preview.
-                    ImageBrush image_brush = new ImageBrush(Image);
-                    apercuBouttonFermer.Background = image_brush;
+                    apercuBouttonFermer.Background = new ImageBrush(Image);
                 }
                 ImageBouttonFermer.Value = index_fermer;
 
@@ -537,8 +536,7 @@ namespace JaltaVan
                             Image.CacheOption = BitmapCacheOption.OnLoad;
                             Image.UriSource = new Uri(filesFermer[index_fermer - 1]);
                             Image.EndInit();
-                            ImageBrush image_brush = new ImageBrush(Image);
-                            apercuBouttonFermer.Background = image_brush;
+                            apercuBouttonFermer.Background = new ImageBrush(Image);
                             // The choice is recorded as a backslash plus the bare file name, for
                             // example "\b.png", which the load code above resolves back under
                             // Images\Boutons.

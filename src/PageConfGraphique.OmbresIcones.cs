@@ -344,8 +344,7 @@ namespace JaltaVan
                     myBitmapImage.CacheOption = BitmapCacheOption.OnLoad;
                     myBitmapImage.UriSource = new Uri(openFileDialog.FileName);
                     myBitmapImage.EndInit();
-                    ImageBrush imageBrush = new ImageBrush(myBitmapImage);
-                    apercuBouttonFermer.Background = imageBrush;
+                    apercuBouttonFermer.Background = new ImageBrush(myBitmapImage);
 
                     String path = "";
                     // The previous stored copy is deleted first, unless it is the file just
@@ -439,10 +438,8 @@ namespace JaltaVan
                 OpenFileDialog openFileDialog = new OpenFileDialog();
 
                 openFileDialog.Filter = "Image Files(*.BMP;*.JPG;*.JPEG;*.PNG;*.TIF;*.GIF)|*.BMP;*.JPG;*.JPEG;*.PNG;*.TIF;*.GIF|All files (*.*)|*.*";
-                String initialDirectory;
                 // The dialog opens in the Images\Icônes folder beside the executable.
-                initialDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Images\Icônes");
-                openFileDialog.InitialDirectory = initialDirectory;
+                openFileDialog.InitialDirectory = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Images\Icônes");
 
                 if (openFileDialog.ShowDialog() == true && File.Exists(openFileDialog.FileName))
                 {
