@@ -209,17 +209,17 @@ namespace JaltaVan
                         {
                             Config.Formulaire formulaire_0 = null, formulaire_1 = null, formulaire_2 = null, formulaire_3 = null;
                             XmlNode node;
-                            XmlSerializer xs1 = new XmlSerializer(typeof(Config.Formulaire));
+                            XmlSerializer serialiseur = new XmlSerializer(typeof(Config.Formulaire));
                             XmlDocument xDoc = new XmlDocument();
                             xDoc.Load(filename);
                             node = xDoc.SelectSingleNode("descendant::Langues/" + listeLangues.SelectedValue.ToString() + "/Formulaires/Formulaire[TypeFormulaire='Reservation']");
-                            if (node != null) { formulaire_0 = xs1.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
+                            if (node != null) { formulaire_0 = serialiseur.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
                             node = xDoc.SelectSingleNode("descendant::Langues/" + listeLangues.SelectedValue.ToString() + "/Formulaires/Formulaire[TypeFormulaire='Contact']");
-                            if (node != null) { formulaire_1 = xs1.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
+                            if (node != null) { formulaire_1 = serialiseur.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
                             node = xDoc.SelectSingleNode("descendant::Langues/" + listeLangues.SelectedValue.ToString() + "/Formulaires/Formulaire[TypeFormulaire='Sondage']");
-                            if (node != null) { formulaire_2 = xs1.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
+                            if (node != null) { formulaire_2 = serialiseur.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
                             node = xDoc.SelectSingleNode("descendant::Langues/" + listeLangues.SelectedValue.ToString() + "/Formulaires/Formulaire[TypeFormulaire='Achat']");
-                            if (node != null) { formulaire_3 = xs1.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
+                            if (node != null) { formulaire_3 = serialiseur.Deserialize(new XmlNodeReader(node)) as Config.Formulaire; }
                             config.Configuration.Formulaires = new Config.Formulaire[4] { formulaire_0, formulaire_1, formulaire_2, formulaire_3 };
                             Application.Current.Properties["config"] = config;
                         }
@@ -386,11 +386,11 @@ namespace JaltaVan
                         // folder "Vins_articles" gives "Vins" and the settings file "Vins.ini"
                         // beside it in the categories root.
                         fichierCategorie = fichierCategorie.Substring(0, fichierCategorie.Length - 9);
-                        IniFile IniFile = new IniFile(Path.Combine(JaltaVan, fichierCategorie + ".ini"));
+                        IniFile fichierIni = new IniFile(Path.Combine(JaltaVan, fichierCategorie + ".ini"));
                         // Every category gets the same state: "terminée" when the visitor-mode box
                         // is ticked, "en cours" otherwise.
-                        IniFile.SetValue("Infos categorie", "Configuration", checkboxValiderConfiguration.IsChecked == true ? "terminée" : "en cours");
-                        IniFile.Save();
+                        fichierIni.SetValue("Infos categorie", "Configuration", checkboxValiderConfiguration.IsChecked == true ? "terminée" : "en cours");
+                        fichierIni.Save();
                     }
                 }
             }
