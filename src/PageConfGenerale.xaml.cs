@@ -466,16 +466,16 @@ namespace JaltaVan
         {
             try
             {
-                OpenFileDialog BoiteEncadrement = new OpenFileDialog();
-                BoiteEncadrement.Filter = "XML Files(*.XML)|*.XML|All files (*.*)|*.*";
-                BoiteEncadrement.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty) { BoiteEncadrement.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString(); }
+                OpenFileDialog boiteDialogue = new OpenFileDialog();
+                boiteDialogue.Filter = "XML Files(*.XML)|*.XML|All files (*.*)|*.*";
+                boiteDialogue.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty) { boiteDialogue.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString(); }
 
-                if (BoiteEncadrement.ShowDialog() == true)
+                if (boiteDialogue.ShowDialog() == true)
                 {
-                    if (File.Exists(BoiteEncadrement.FileName))
+                    if (File.Exists(boiteDialogue.FileName))
                     {
-                        Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(BoiteEncadrement.FileName);
+                        Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(boiteDialogue.FileName);
 
                         SystemSounds.Question.Play();
                         if (new MsgBox() { OK_ANNULER = true, IMAGE_SOURCE = "/Images/pixabay-question-mark-460864_640.png", TITRE = Messages.SURS_QUESTION, MESSAGE = Messages.VOUS_ALLEZ_PERDRE_THEME }.ShowDialog() == false) { return; }
@@ -488,12 +488,12 @@ namespace JaltaVan
                         List<string> themes = Directory.EnumerateFiles(Path.Combine(dossierAppData, "JaltaVan"), "Theme*.xml").ToList();
                         // The imported file becomes the active configuration and is also kept as a
                         // selectable user theme.
-                        File.Copy(BoiteEncadrement.FileName, Path.Combine(dossierAppData, "JaltaVan", "JaltaVan.xml"), true);
+                        File.Copy(boiteDialogue.FileName, Path.Combine(dossierAppData, "JaltaVan", "JaltaVan.xml"), true);
                         // The new user theme is numbered after the existing ones, e.g. three
                         // Theme*.xml files give "Theme04". A file already holding that name is
                         // overwritten.
                         string theme = "Theme" + (themes.Count + 1).ToString("D2");
-                        File.Copy(BoiteEncadrement.FileName, Path.Combine(dossierAppData, "JaltaVan", theme + ".xml"), true);
+                        File.Copy(boiteDialogue.FileName, Path.Combine(dossierAppData, "JaltaVan", theme + ".xml"), true);
                         config = new Config(Path.Combine(dossierAppData, "JaltaVan", "JaltaVan.xml"));
 
                         config.Configuration.Formulaires = formulaires;
@@ -811,26 +811,26 @@ namespace JaltaVan
         {
             try
             {
-                OpenFileDialog BoiteEncadrement = new OpenFileDialog();
-                BoiteEncadrement.Filter = "WAV files (*.wav)|*.wav";
-                BoiteEncadrement.DefaultExt = ".wav";
-                BoiteEncadrement.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty) { BoiteEncadrement.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString(); }
+                OpenFileDialog boiteDialogue = new OpenFileDialog();
+                boiteDialogue.Filter = "WAV files (*.wav)|*.wav";
+                boiteDialogue.DefaultExt = ".wav";
+                boiteDialogue.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty) { boiteDialogue.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString(); }
 
-                if (BoiteEncadrement.ShowDialog() == true)
+                if (boiteDialogue.ShowDialog() == true)
                 {
                     // Only an existing .wav is accepted and previewed; it is copied into AppData
                     // only when the page is saved with sounds on.
-                    if (File.Exists(BoiteEncadrement.FileName) && Path.GetExtension(BoiteEncadrement.FileName).ToLower() == ".wav")
+                    if (File.Exists(boiteDialogue.FileName) && Path.GetExtension(boiteDialogue.FileName).ToLower() == ".wav")
                     {
-                        System.Media.SoundPlayer gong = new System.Media.SoundPlayer(BoiteEncadrement.FileName);
+                        System.Media.SoundPlayer gong = new System.Media.SoundPlayer(boiteDialogue.FileName);
                         gong.Play();
                         gong.Dispose();
-                        _nouveauSon1 = BoiteEncadrement.FileName;
+                        _nouveauSon1 = boiteDialogue.FileName;
                     }
                     // The folder is remembered even when the picked file was rejected, and is
                     // shared with the other file dialogs of this page.
-                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(BoiteEncadrement.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(boiteDialogue.FileName);
                 }
             }
             catch (Exception exception)
@@ -843,23 +843,23 @@ namespace JaltaVan
         {
             try
             {
-                OpenFileDialog BoiteEncadrement = new OpenFileDialog();
-                BoiteEncadrement.Filter = "WAV files (*.wav)|*.wav";
-                BoiteEncadrement.DefaultExt = ".wav";
-                BoiteEncadrement.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty) { BoiteEncadrement.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString(); }
+                OpenFileDialog boiteDialogue = new OpenFileDialog();
+                boiteDialogue.Filter = "WAV files (*.wav)|*.wav";
+                boiteDialogue.DefaultExt = ".wav";
+                boiteDialogue.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                if (Application.Current.Properties["dossier_en_cours"] != null && Application.Current.Properties["dossier_en_cours"].ToString() != string.Empty) { boiteDialogue.InitialDirectory = Application.Current.Properties["dossier_en_cours"].ToString(); }
 
-                if (BoiteEncadrement.ShowDialog() == true)
+                if (boiteDialogue.ShowDialog() == true)
                 {
                     // Same rules as the first sound.
-                    if (File.Exists(BoiteEncadrement.FileName) && Path.GetExtension(BoiteEncadrement.FileName).ToLower() == ".wav")
+                    if (File.Exists(boiteDialogue.FileName) && Path.GetExtension(boiteDialogue.FileName).ToLower() == ".wav")
                     {
-                        System.Media.SoundPlayer gong = new System.Media.SoundPlayer(BoiteEncadrement.FileName);
+                        System.Media.SoundPlayer gong = new System.Media.SoundPlayer(boiteDialogue.FileName);
                         gong.Play();
                         gong.Dispose();
-                        _nouveauSon2 = BoiteEncadrement.FileName;
+                        _nouveauSon2 = boiteDialogue.FileName;
                     }
-                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(BoiteEncadrement.FileName);
+                    Application.Current.Properties["dossier_en_cours"] = Path.GetDirectoryName(boiteDialogue.FileName);
                 }
             }
             catch (Exception exception)
