@@ -320,14 +320,14 @@ namespace JaltaVan
 
                 // LANGUE
                 string langue = listeLangues.SelectedValue.ToString();
-                Microsoft.Win32.RegistryKey key, key_2;
+                Microsoft.Win32.RegistryKey key, sousCle;
                 key = Microsoft.Win32.Registry.CurrentUser;
                 // The language is stored per Windows user under HKCU\Software\JaltaVan; the key is
                 // created on first use.
-                key_2 = key.OpenSubKey("Software\\JaltaVan", true);
-                if (key_2 == null) { key_2 = key.CreateSubKey("Software\\JaltaVan"); }
-                key_2.SetValue("Langue", langue);
-                key_2.Close();
+                sousCle = key.OpenSubKey("Software\\JaltaVan", true);
+                if (sousCle == null) { sousCle = key.CreateSubKey("Software\\JaltaVan"); }
+                sousCle.SetValue("Langue", langue);
+                sousCle.Close();
                 key.Close();
 
                 // SONS
@@ -441,12 +441,12 @@ namespace JaltaVan
                 config.Save();
                 Application.Current.Properties["config"] = config;
 
-                Microsoft.Win32.RegistryKey key, key_2;
+                Microsoft.Win32.RegistryKey key, sousCle;
                 key = Microsoft.Win32.Registry.CurrentUser;
-                key_2 = key.OpenSubKey("Software\\JaltaVan", true);
-                if (key_2 == null) { key_2 = key.CreateSubKey("Software\\JaltaVan"); }
-                key_2.SetValue("Theme", listeThemes.SelectedValue.ToString());
-                key_2.Close();
+                sousCle = key.OpenSubKey("Software\\JaltaVan", true);
+                if (sousCle == null) { sousCle = key.CreateSubKey("Software\\JaltaVan"); }
+                sousCle.SetValue("Theme", listeThemes.SelectedValue.ToString());
+                sousCle.Close();
                 key.Close();
 
                 verifierLesFontes();
@@ -502,12 +502,12 @@ namespace JaltaVan
                         config.Save();
                         Application.Current.Properties["config"] = config;
 
-                        Microsoft.Win32.RegistryKey key, key_2;
+                        Microsoft.Win32.RegistryKey key, sousCle;
                         key = Microsoft.Win32.Registry.CurrentUser;
-                        key_2 = key.OpenSubKey("Software\\JaltaVan", true);
-                        if (key_2 == null) { key_2 = key.CreateSubKey("Software\\JaltaVan"); }
-                        key_2.SetValue("Theme", theme);
-                        key_2.Close();
+                        sousCle = key.OpenSubKey("Software\\JaltaVan", true);
+                        if (sousCle == null) { sousCle = key.CreateSubKey("Software\\JaltaVan"); }
+                        sousCle.SetValue("Theme", theme);
+                        sousCle.Close();
                         key.Close();
                         MainWindow mainWindow = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
                         frmAccueil frmAccueil = Application.Current.Windows.OfType<frmAccueil>().FirstOrDefault();
