@@ -405,8 +405,7 @@ namespace JaltaVan
             try
             {
                 SystemSounds.Question.Play();
-                bool? result = new MsgBox() { OK_ANNULER = true, IMAGE_SOURCE = "/Images/pixabay-question-mark-460864_640.png", TITRE = Messages.SURS_QUESTION, MESSAGE = Messages.VOUS_ALLEZ_PERDRE_THEME }.ShowDialog();
-                if (result == false) { return; }
+                if (new MsgBox() { OK_ANNULER = true, IMAGE_SOURCE = "/Images/pixabay-question-mark-460864_640.png", TITRE = Messages.SURS_QUESTION, MESSAGE = Messages.VOUS_ALLEZ_PERDRE_THEME }.ShowDialog() == false) { return; }
                 Config.Formulaire[] copie_formulaire = new Config.Formulaire[4];
                 // Forms and icons survive a theme change: they are copied out before config is
                 // replaced and written back afterwards. Array.Copy needs at least 4 and 13
