@@ -379,7 +379,7 @@ namespace JaltaVan
                 // chosen or saved since then; the loop is skipped when that folder does not exist.
                 if (new DirectoryInfo(JaltaVan).Exists)
                 {
-                    foreach (string dossierCategorie in Directory.GetDirectories(JaltaVan, "*" + "_articles"))
+                    foreach (string dossierCategorie in Directory.GetDirectories(JaltaVan, "*_articles"))
                     {
                         var fichierCategorie = new DirectoryInfo(dossierCategorie).Name;
                         // Strips the 9-character "_articles" suffix to get the category name, e.g.
@@ -664,7 +664,7 @@ namespace JaltaVan
                     path = path.Substring(0, path.LastIndexOf("\\"));
                     // A folder typed in the dialog that does not exist yet is created.
                     if (!Directory.Exists(path)) { Directory.CreateDirectory(path); }
-                    if (Directory.GetDirectories(path, "*" + "_articles").Length == 0)
+                    if (Directory.GetDirectories(path, "*_articles").Length == 0)
                     {
                         SystemSounds.Question.Play();
                         msgBox = new MsgBox();
