@@ -683,54 +683,54 @@ namespace JaltaVan
                 // boxes. It must hold at least 13 entries, or the indexer throws and the rest of
                 // the page stays unset. Each Chemin is combined with the application folder; a
                 // rooted Chemin makes Path.Combine return it unchanged.
-                imageBrush0 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[0].Chemin)));
-                imageBrush1 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[1].Chemin)));
-                imageBrush2 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[2].Chemin)));
-                imageBrush3 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[3].Chemin)));
-                imageBrush4 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[4].Chemin)));
-                imageBrush5 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[5].Chemin)));
-                imageBrush6 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[6].Chemin)));
-                imageBrush7 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[7].Chemin)));
-                imageBrush8 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[8].Chemin)));
-                imageBrush9 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[9].Chemin)));
-                imageBrush10 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[10].Chemin)));
-                imageBrush11 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[11].Chemin)));
-                imageBrush12 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[12].Chemin)));
+                imageBrush0 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.reserver].Chemin)));
+                imageBrush1 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.contacter].Chemin)));
+                imageBrush2 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.questionnaire].Chemin)));
+                imageBrush3 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.commande].Chemin)));
+                imageBrush4 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.audio].Chemin)));
+                imageBrush5 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.video].Chemin)));
+                imageBrush6 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.zoom_in].Chemin)));
+                imageBrush7 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.zoom_out].Chemin)));
+                imageBrush8 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.close].Chemin)));
+                imageBrush9 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.play].Chemin)));
+                imageBrush10 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.pause].Chemin)));
+                imageBrush11 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.stop].Chemin)));
+                imageBrush12 = new ImageBrush(Tools.GetImage(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, config.Configuration.Icones[(int)Mesicones.full].Chemin)));
 
                 // "#00FFFFFF" marks an untinted icon. This is an exact, case-sensitive string
                 // match, so only this spelling unticks the box. The same text parses to
                 // Brushes.Transparent's colour, which the Click handlers test to decide whether a
                 // loaded tint can be reused.
-                CheckBoxIconeReservation.IsChecked = config.Configuration.Icones[0].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeContact.IsChecked = config.Configuration.Icones[1].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeSondage.IsChecked = config.Configuration.Icones[2].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeAchat.IsChecked = config.Configuration.Icones[3].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeAudio.IsChecked = config.Configuration.Icones[4].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeVideo.IsChecked = config.Configuration.Icones[5].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeZoom1.IsChecked = config.Configuration.Icones[6].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeZoom2.IsChecked = config.Configuration.Icones[7].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeZoom3.IsChecked = config.Configuration.Icones[8].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeJouer.IsChecked = config.Configuration.Icones[9].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconePause.IsChecked = config.Configuration.Icones[10].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconeStop.IsChecked = config.Configuration.Icones[11].Couleur == "#00FFFFFF" ? false : true;
-                CheckBoxIconePleinEcran.IsChecked = config.Configuration.Icones[12].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeReservation.IsChecked = config.Configuration.Icones[(int)Mesicones.reserver].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeContact.IsChecked = config.Configuration.Icones[(int)Mesicones.contacter].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeSondage.IsChecked = config.Configuration.Icones[(int)Mesicones.questionnaire].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeAchat.IsChecked = config.Configuration.Icones[(int)Mesicones.commande].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeAudio.IsChecked = config.Configuration.Icones[(int)Mesicones.audio].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeVideo.IsChecked = config.Configuration.Icones[(int)Mesicones.video].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeZoom1.IsChecked = config.Configuration.Icones[(int)Mesicones.zoom_in].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeZoom2.IsChecked = config.Configuration.Icones[(int)Mesicones.zoom_out].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeZoom3.IsChecked = config.Configuration.Icones[(int)Mesicones.close].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeJouer.IsChecked = config.Configuration.Icones[(int)Mesicones.play].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconePause.IsChecked = config.Configuration.Icones[(int)Mesicones.pause].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconeStop.IsChecked = config.Configuration.Icones[(int)Mesicones.stop].Couleur == "#00FFFFFF" ? false : true;
+                CheckBoxIconePleinEcran.IsChecked = config.Configuration.Icones[(int)Mesicones.full].Couleur == "#00FFFFFF" ? false : true;
 
                 // These brushes keep the tints exactly as loaded; the handlers in this method
                 // never reassign them. The Click handlers read them to bring back an icon's saved
                 // tint when its box is ticked again.
-                colorBrush0 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[0].Couleur));
-                colorBrush1 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[1].Couleur));
-                colorBrush2 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[2].Couleur));
-                colorBrush3 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[3].Couleur));
-                colorBrush4 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[4].Couleur));
-                colorBrush5 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[5].Couleur));
-                colorBrush6 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[6].Couleur));
-                colorBrush7 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[7].Couleur));
-                colorBrush8 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[8].Couleur));
-                colorBrush9 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[9].Couleur));
-                colorBrush10 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[10].Couleur));
-                colorBrush11 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[11].Couleur));
-                colorBrush12 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[12].Couleur));
+                colorBrush0 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.reserver].Couleur));
+                colorBrush1 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.contacter].Couleur));
+                colorBrush2 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.questionnaire].Couleur));
+                colorBrush3 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.commande].Couleur));
+                colorBrush4 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.audio].Couleur));
+                colorBrush5 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.video].Couleur));
+                colorBrush6 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.zoom_in].Couleur));
+                colorBrush7 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.zoom_out].Couleur));
+                colorBrush8 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.close].Couleur));
+                colorBrush9 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.play].Couleur));
+                colorBrush10 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.pause].Couleur));
+                colorBrush11 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.stop].Couleur));
+                colorBrush12 = new SolidColorBrush((Color)ColorConverter.ConvertFromString(config.Configuration.Icones[(int)Mesicones.full].Couleur));
 
                 couleurMasqueIconeReservation.buttonShowPopup.Background = colorBrush0;
                 couleurMasqueIconeContact.buttonShowPopup.Background = colorBrush1;
@@ -778,19 +778,19 @@ namespace JaltaVan
                 // Each preview's Tag carries the icon's Chemin, exactly as stored in the
                 // configuration, as the second item of a Paire, not combined with the application
                 // folder.
-                apercuIconeReservation.Tag = new Paire<string, string>("", config.Configuration.Icones[0].Chemin);
-                apercuIconeContact.Tag = new Paire<string, string>("", config.Configuration.Icones[1].Chemin);
-                apercuIconeSondage.Tag = new Paire<string, string>("", config.Configuration.Icones[2].Chemin);
-                apercuIconeAchat.Tag = new Paire<string, string>("", config.Configuration.Icones[3].Chemin);
-                apercuIconeAudio.Tag = new Paire<string, string>("", config.Configuration.Icones[4].Chemin);
-                apercuIconeVideo.Tag = new Paire<string, string>("", config.Configuration.Icones[5].Chemin);
-                apercuIconeZoom1.Tag = new Paire<string, string>("", config.Configuration.Icones[6].Chemin);
-                apercuIconeZoom2.Tag = new Paire<string, string>("", config.Configuration.Icones[7].Chemin);
-                apercuIconeZoom3.Tag = new Paire<string, string>("", config.Configuration.Icones[8].Chemin);
-                apercuIconeJouer.Tag = new Paire<string, string>("", config.Configuration.Icones[9].Chemin);
-                apercuIconePause.Tag = new Paire<string, string>("", config.Configuration.Icones[10].Chemin);
-                apercuIconeStop.Tag = new Paire<string, string>("", config.Configuration.Icones[11].Chemin);
-                apercuIconePleinEcran.Tag = new Paire<string, string>("", config.Configuration.Icones[12].Chemin);
+                apercuIconeReservation.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.reserver].Chemin);
+                apercuIconeContact.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.contacter].Chemin);
+                apercuIconeSondage.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.questionnaire].Chemin);
+                apercuIconeAchat.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.commande].Chemin);
+                apercuIconeAudio.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.audio].Chemin);
+                apercuIconeVideo.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.video].Chemin);
+                apercuIconeZoom1.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.zoom_in].Chemin);
+                apercuIconeZoom2.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.zoom_out].Chemin);
+                apercuIconeZoom3.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.close].Chemin);
+                apercuIconeJouer.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.play].Chemin);
+                apercuIconePause.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.pause].Chemin);
+                apercuIconeStop.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.stop].Chemin);
+                apercuIconePleinEcran.Tag = new Paire<string, string>("", config.Configuration.Icones[(int)Mesicones.full].Chemin);
 
                 // Tinting works by masking. The icon image becomes the OpacityMask and the chosen
                 // colour becomes the Background, so the colour shows only where the icon's pixels
@@ -970,14 +970,14 @@ namespace JaltaVan
                         // derniere_couleur is used as well. derniere_couleur is assigned only by
                         // the picker handlers above, so until one of them has run it keeps the
                         // field's initial value. The result is written straight into
-                        // config.Configuration.Icones[0].Couleur as the brush's text form, which
+                        // config.Configuration.Icones[(int)Mesicones.reserver].Couleur as the brush's text form, which
                         // for a solid colour is "#AARRGGBB".
                         if (CheckBoxIconeReservation.IsChecked == true || CheckBoxIconeReservation.IsChecked == null)
                         {
                             couleurMasqueIconeReservation.buttonShowPopup.Background = CheckBoxIconeReservation.IsChecked == null || colorBrush0.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush0;
                             apercuIconeReservation.Background = couleurMasqueIconeReservation.buttonShowPopup.Background;
                             apercuIconeReservation.OpacityMask = imageBrush0;
-                            config.Configuration.Icones[0].Couleur = apercuIconeReservation.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.reserver].Couleur = apercuIconeReservation.Background.ToString();
                             couleurMasqueIconeReservation.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeReservation.IsChecked == false)
@@ -987,7 +987,7 @@ namespace JaltaVan
                             // marker is written, and the next load reads it as an unticked box.
                             apercuIconeReservation.Background = imageBrush0;
                             apercuIconeReservation.OpacityMask = null;
-                            config.Configuration.Icones[0].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.reserver].Couleur = "#00FFFFFF";
                             couleurMasqueIconeReservation.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1005,14 +1005,14 @@ namespace JaltaVan
                             couleurMasqueIconeContact.buttonShowPopup.Background = CheckBoxIconeContact.IsChecked == null || colorBrush1.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush1;
                             apercuIconeContact.Background = couleurMasqueIconeContact.buttonShowPopup.Background;
                             apercuIconeContact.OpacityMask = imageBrush1;
-                            config.Configuration.Icones[1].Couleur = apercuIconeContact.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.contacter].Couleur = apercuIconeContact.Background.ToString();
                             couleurMasqueIconeContact.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeContact.IsChecked == false)
                         {
                             apercuIconeContact.Background = imageBrush1;
                             apercuIconeContact.OpacityMask = null;
-                            config.Configuration.Icones[1].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.contacter].Couleur = "#00FFFFFF";
                             couleurMasqueIconeContact.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1030,14 +1030,14 @@ namespace JaltaVan
                             couleurMasqueIconeSondage.buttonShowPopup.Background = CheckBoxIconeSondage.IsChecked == null || colorBrush2.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush2;
                             apercuIconeSondage.Background = couleurMasqueIconeSondage.buttonShowPopup.Background;
                             apercuIconeSondage.OpacityMask = imageBrush2;
-                            config.Configuration.Icones[2].Couleur = apercuIconeSondage.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.questionnaire].Couleur = apercuIconeSondage.Background.ToString();
                             couleurMasqueIconeSondage.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeSondage.IsChecked == false)
                         {
                             apercuIconeSondage.Background = imageBrush2;
                             apercuIconeSondage.OpacityMask = null;
-                            config.Configuration.Icones[2].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.questionnaire].Couleur = "#00FFFFFF";
                             couleurMasqueIconeSondage.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1055,14 +1055,14 @@ namespace JaltaVan
                             couleurMasqueIconeAchat.buttonShowPopup.Background = CheckBoxIconeAchat.IsChecked == null || colorBrush3.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush3;
                             apercuIconeAchat.Background = couleurMasqueIconeAchat.buttonShowPopup.Background;
                             apercuIconeAchat.OpacityMask = imageBrush3;
-                            config.Configuration.Icones[3].Couleur = apercuIconeAchat.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.commande].Couleur = apercuIconeAchat.Background.ToString();
                             couleurMasqueIconeAchat.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeAchat.IsChecked == false)
                         {
                             apercuIconeAchat.Background = imageBrush3;
                             apercuIconeAchat.OpacityMask = null;
-                            config.Configuration.Icones[3].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.commande].Couleur = "#00FFFFFF";
                             couleurMasqueIconeAchat.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1080,14 +1080,14 @@ namespace JaltaVan
                             couleurMasqueIconeAudio.buttonShowPopup.Background = CheckBoxIconeAudio.IsChecked == null || colorBrush4.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush4;
                             apercuIconeAudio.Background = couleurMasqueIconeAudio.buttonShowPopup.Background;
                             apercuIconeAudio.OpacityMask = imageBrush4;
-                            config.Configuration.Icones[4].Couleur = apercuIconeAudio.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.audio].Couleur = apercuIconeAudio.Background.ToString();
                             couleurMasqueIconeAudio.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeAudio.IsChecked == false)
                         {
                             apercuIconeAudio.Background = imageBrush4;
                             apercuIconeAudio.OpacityMask = null;
-                            config.Configuration.Icones[4].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.audio].Couleur = "#00FFFFFF";
                             couleurMasqueIconeAudio.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1105,14 +1105,14 @@ namespace JaltaVan
                             couleurMasqueIconeVideo.buttonShowPopup.Background = CheckBoxIconeVideo.IsChecked == null || colorBrush5.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush5;
                             apercuIconeVideo.Background = couleurMasqueIconeVideo.buttonShowPopup.Background;
                             apercuIconeVideo.OpacityMask = imageBrush5;
-                            config.Configuration.Icones[5].Couleur = apercuIconeVideo.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.video].Couleur = apercuIconeVideo.Background.ToString();
                             couleurMasqueIconeVideo.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeVideo.IsChecked == false)
                         {
                             apercuIconeVideo.Background = imageBrush5;
                             apercuIconeVideo.OpacityMask = null;
-                            config.Configuration.Icones[5].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.video].Couleur = "#00FFFFFF";
                             couleurMasqueIconeVideo.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1130,14 +1130,14 @@ namespace JaltaVan
                             couleurMasqueIconeZoom1.buttonShowPopup.Background = CheckBoxIconeZoom1.IsChecked == null || colorBrush6.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush6;
                             apercuIconeZoom1.Background = couleurMasqueIconeZoom1.buttonShowPopup.Background;
                             apercuIconeZoom1.OpacityMask = imageBrush6;
-                            config.Configuration.Icones[6].Couleur = apercuIconeZoom1.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.zoom_in].Couleur = apercuIconeZoom1.Background.ToString();
                             couleurMasqueIconeZoom1.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeZoom1.IsChecked == false)
                         {
                             apercuIconeZoom1.Background = imageBrush6;
                             apercuIconeZoom1.OpacityMask = null;
-                            config.Configuration.Icones[6].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.zoom_in].Couleur = "#00FFFFFF";
                             couleurMasqueIconeZoom1.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1155,14 +1155,14 @@ namespace JaltaVan
                             couleurMasqueIconeZoom2.buttonShowPopup.Background = CheckBoxIconeZoom2.IsChecked == null || colorBrush7.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush7;
                             apercuIconeZoom2.Background = couleurMasqueIconeZoom2.buttonShowPopup.Background;
                             apercuIconeZoom2.OpacityMask = imageBrush7;
-                            config.Configuration.Icones[7].Couleur = apercuIconeZoom2.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.zoom_out].Couleur = apercuIconeZoom2.Background.ToString();
                             couleurMasqueIconeZoom2.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeZoom2.IsChecked == false)
                         {
                             apercuIconeZoom2.Background = imageBrush7;
                             apercuIconeZoom2.OpacityMask = null;
-                            config.Configuration.Icones[7].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.zoom_out].Couleur = "#00FFFFFF";
                             couleurMasqueIconeZoom2.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1180,14 +1180,14 @@ namespace JaltaVan
                             couleurMasqueIconeZoom3.buttonShowPopup.Background = CheckBoxIconeZoom3.IsChecked == null || colorBrush8.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush8;
                             apercuIconeZoom3.Background = couleurMasqueIconeZoom3.buttonShowPopup.Background;
                             apercuIconeZoom3.OpacityMask = imageBrush8;
-                            config.Configuration.Icones[8].Couleur = apercuIconeZoom3.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.close].Couleur = apercuIconeZoom3.Background.ToString();
                             couleurMasqueIconeZoom3.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeZoom3.IsChecked == false)
                         {
                             apercuIconeZoom3.Background = imageBrush8;
                             apercuIconeZoom3.OpacityMask = null;
-                            config.Configuration.Icones[8].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.close].Couleur = "#00FFFFFF";
                             couleurMasqueIconeZoom3.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1205,14 +1205,14 @@ namespace JaltaVan
                             couleurMasqueIconeJouer.buttonShowPopup.Background = CheckBoxIconeJouer.IsChecked == null || colorBrush9.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush9;
                             apercuIconeJouer.Background = couleurMasqueIconeJouer.buttonShowPopup.Background;
                             apercuIconeJouer.OpacityMask = imageBrush9;
-                            config.Configuration.Icones[9].Couleur = apercuIconeJouer.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.play].Couleur = apercuIconeJouer.Background.ToString();
                             couleurMasqueIconeJouer.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeJouer.IsChecked == false)
                         {
                             apercuIconeJouer.Background = imageBrush9;
                             apercuIconeJouer.OpacityMask = null;
-                            config.Configuration.Icones[9].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.play].Couleur = "#00FFFFFF";
                             couleurMasqueIconeJouer.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1230,14 +1230,14 @@ namespace JaltaVan
                             couleurMasqueIconePause.buttonShowPopup.Background = CheckBoxIconePause.IsChecked == null || colorBrush10.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush10;
                             apercuIconePause.Background = couleurMasqueIconePause.buttonShowPopup.Background;
                             apercuIconePause.OpacityMask = imageBrush10;
-                            config.Configuration.Icones[10].Couleur = apercuIconePause.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.pause].Couleur = apercuIconePause.Background.ToString();
                             couleurMasqueIconePause.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconePause.IsChecked == false)
                         {
                             apercuIconePause.Background = imageBrush10;
                             apercuIconePause.OpacityMask = null;
-                            config.Configuration.Icones[10].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.pause].Couleur = "#00FFFFFF";
                             couleurMasqueIconePause.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1255,14 +1255,14 @@ namespace JaltaVan
                             couleurMasqueIconeStop.buttonShowPopup.Background = CheckBoxIconeStop.IsChecked == null || colorBrush11.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush11;
                             apercuIconeStop.Background = couleurMasqueIconeStop.buttonShowPopup.Background;
                             apercuIconeStop.OpacityMask = imageBrush11;
-                            config.Configuration.Icones[11].Couleur = apercuIconeStop.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.stop].Couleur = apercuIconeStop.Background.ToString();
                             couleurMasqueIconeStop.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconeStop.IsChecked == false)
                         {
                             apercuIconeStop.Background = imageBrush11;
                             apercuIconeStop.OpacityMask = null;
-                            config.Configuration.Icones[11].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.stop].Couleur = "#00FFFFFF";
                             couleurMasqueIconeStop.Visibility = Visibility.Collapsed;
                         }
                     }
@@ -1280,14 +1280,14 @@ namespace JaltaVan
                             couleurMasqueIconePleinEcran.buttonShowPopup.Background = CheckBoxIconePleinEcran.IsChecked == null || colorBrush12.Color == Brushes.Transparent.Color ? derniere_couleur : colorBrush12;
                             apercuIconePleinEcran.Background = couleurMasqueIconePleinEcran.buttonShowPopup.Background;
                             apercuIconePleinEcran.OpacityMask = imageBrush12;
-                            config.Configuration.Icones[12].Couleur = apercuIconePleinEcran.Background.ToString();
+                            config.Configuration.Icones[(int)Mesicones.full].Couleur = apercuIconePleinEcran.Background.ToString();
                             couleurMasqueIconePleinEcran.Visibility = Visibility.Visible;
                         }
                         else if (CheckBoxIconePleinEcran.IsChecked == false)
                         {
                             apercuIconePleinEcran.Background = imageBrush12;
                             apercuIconePleinEcran.OpacityMask = null;
-                            config.Configuration.Icones[12].Couleur = "#00FFFFFF";
+                            config.Configuration.Icones[(int)Mesicones.full].Couleur = "#00FFFFFF";
                             couleurMasqueIconePleinEcran.Visibility = Visibility.Collapsed;
                         }
                     }

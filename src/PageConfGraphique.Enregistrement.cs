@@ -174,10 +174,10 @@ namespace JaltaVan
                 couleur = couleurMasqueIconeReservation.buttonShowPopup.Background.ToString();
                 // Only an explicit false clears the mask, and then the colour becomes fully
                 // transparent white. An indeterminate state keeps the chosen colour.
-                config.Configuration.Icones[0].Couleur = (CheckBoxIconeReservation.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.reserver].Couleur = (CheckBoxIconeReservation.IsChecked == false ? "#00FFFFFF" : couleur);
                 // The Icones list is addressed by fixed slots 0 to 12 in this order, so it must
                 // hold at least 13 entries.
-                config.Configuration.Icones[0].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.reserver].Chemin = destination;
 
                 source = ((dynamic)apercuIconeContact.Tag).Source;
                 destination = ((dynamic)apercuIconeContact.Tag).Destination;
@@ -186,8 +186,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeContact.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[1].Couleur = (CheckBoxIconeContact.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[1].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.contacter].Couleur = (CheckBoxIconeContact.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.contacter].Chemin = destination;
 
                 source = ((dynamic)apercuIconeSondage.Tag).Source;
                 destination = ((dynamic)apercuIconeSondage.Tag).Destination;
@@ -196,8 +196,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeSondage.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[2].Couleur = (CheckBoxIconeSondage.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[2].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.questionnaire].Couleur = (CheckBoxIconeSondage.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.questionnaire].Chemin = destination;
 
                 source = ((dynamic)apercuIconeAchat.Tag).Source;
                 destination = ((dynamic)apercuIconeAchat.Tag).Destination;
@@ -206,8 +206,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeAchat.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[3].Couleur = (CheckBoxIconeAchat.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[3].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.commande].Couleur = (CheckBoxIconeAchat.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.commande].Chemin = destination;
 
                 source = ((dynamic)apercuIconeAudio.Tag).Source;
                 destination = ((dynamic)apercuIconeAudio.Tag).Destination;
@@ -216,8 +216,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeAudio.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[4].Couleur = (CheckBoxIconeAudio.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[4].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.audio].Couleur = (CheckBoxIconeAudio.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.audio].Chemin = destination;
 
                 source = ((dynamic)apercuIconeVideo.Tag).Source;
                 destination = ((dynamic)apercuIconeVideo.Tag).Destination;
@@ -226,8 +226,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeVideo.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[5].Couleur = (CheckBoxIconeVideo.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[5].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.video].Couleur = (CheckBoxIconeVideo.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.video].Chemin = destination;
 
                 source = ((dynamic)apercuIconeZoom1.Tag).Source;
                 destination = ((dynamic)apercuIconeZoom1.Tag).Destination;
@@ -236,8 +236,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeZoom1.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[6].Couleur = (CheckBoxIconeZoom1.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[6].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.zoom_in].Couleur = (CheckBoxIconeZoom1.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.zoom_in].Chemin = destination;
 
                 source = ((dynamic)apercuIconeZoom2.Tag).Source;
                 destination = ((dynamic)apercuIconeZoom2.Tag).Destination;
@@ -246,8 +246,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeZoom2.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[7].Couleur = (CheckBoxIconeZoom2.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[7].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.zoom_out].Couleur = (CheckBoxIconeZoom2.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.zoom_out].Chemin = destination;
 
                 source = ((dynamic)apercuIconeZoom3.Tag).Source;
                 destination = ((dynamic)apercuIconeZoom3.Tag).Destination;
@@ -256,8 +256,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeZoom3.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[8].Couleur = (CheckBoxIconeZoom3.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[8].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.close].Couleur = (CheckBoxIconeZoom3.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.close].Chemin = destination;
 
                 source = ((dynamic)apercuIconeJouer.Tag).Source;
                 destination = ((dynamic)apercuIconeJouer.Tag).Destination;
@@ -266,8 +266,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeJouer.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[9].Couleur = (CheckBoxIconeJouer.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[9].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.play].Couleur = (CheckBoxIconeJouer.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.play].Chemin = destination;
 
                 source = ((dynamic)apercuIconePause.Tag).Source;
                 destination = ((dynamic)apercuIconePause.Tag).Destination;
@@ -276,8 +276,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconePause.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[10].Couleur = (CheckBoxIconePause.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[10].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.pause].Couleur = (CheckBoxIconePause.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.pause].Chemin = destination;
 
                 source = ((dynamic)apercuIconeStop.Tag).Source;
                 destination = ((dynamic)apercuIconeStop.Tag).Destination;
@@ -286,8 +286,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconeStop.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[11].Couleur = (CheckBoxIconeStop.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[11].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.stop].Couleur = (CheckBoxIconeStop.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.stop].Chemin = destination;
 
                 source = ((dynamic)apercuIconePleinEcran.Tag).Source;
                 destination = ((dynamic)apercuIconePleinEcran.Tag).Destination;
@@ -296,8 +296,8 @@ namespace JaltaVan
                     File.Copy(source, destination, true);
                 }
                 couleur = couleurMasqueIconePleinEcran.buttonShowPopup.Background.ToString();
-                config.Configuration.Icones[12].Couleur = (CheckBoxIconePleinEcran.IsChecked == false ? "#00FFFFFF" : couleur);
-                config.Configuration.Icones[12].Chemin = destination;
+                config.Configuration.Icones[(int)Mesicones.full].Couleur = (CheckBoxIconePleinEcran.IsChecked == false ? "#00FFFFFF" : couleur);
+                config.Configuration.Icones[(int)Mesicones.full].Chemin = destination;
 
                 // The file lives at %AppData%\JaltaVan\JaltaVan.xml. Everything assigned above
                 // reaches disk only through this call.
